@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InGame_BlackHole : MonoBehaviour
+{
+    public void Destroy_Object()
+    {
+        Destroy(gameObject);
+    }
+}
