@@ -160,11 +160,11 @@ public class BallController : MonoBehaviour {
 
         // Banana and Bomb values are each taken as consecutive, so the offset from the first one
         // indexes the prefab lists, 0 to 6.
-        if (_blockDetailType >= eBlockDetailType.Banana_0 && _blockDetailType <= eBlockDetailType.Banana_6) {
-            itemObj = (GameObject)Instantiate(m_BananaList[_blockDetailType - eBlockDetailType.Banana_0]);
+        if (_blockDetailType >= eBlockDetailType.eBlock_Item_Banana && _blockDetailType <= eBlockDetailType.eBlock_Item_Note) {
+            itemObj = (GameObject)Instantiate(m_BananaList[_blockDetailType - eBlockDetailType.eBlock_Item_Banana]);
         }
-        else if (_blockDetailType >= eBlockDetailType.Bomb_0 && _blockDetailType <= eBlockDetailType.Bomb_6) {
-            itemObj = (GameObject)Instantiate(m_BombList[_blockDetailType - eBlockDetailType.Bomb_0]);
+        else if (_blockDetailType >= eBlockDetailType.eBlock_Item_Bomb && _blockDetailType <= eBlockDetailType.eBlock_Item_FootBall) {
+            itemObj = (GameObject)Instantiate(m_BombList[_blockDetailType - eBlockDetailType.eBlock_Item_Bomb]);
         }
 
         SoundManager.GetInstance().Play_SE(eSE.eSE_UseBallItem);
@@ -190,8 +190,9 @@ public class BallController : MonoBehaviour {
 
         if (m_InGame_Gage.Get_BallCount() > 0) {
             for (int i=0; i<m_Player_BallList.Count; ++i) {
-                // Only the plain marble types 0 to 6 count, so a ready item ball yields eBall_Non.
-                if (m_Player_BallList[i].Get_isReady() && m_Player_BallList[i].gameObject.activeSelf && m_Player_BallList[i].m_BallType >= eBallType.eBall_0 && m_Player_BallList[i].m_BallType <= eBallType.eBall_6) {
+                // Only the plain marble types eBall_Normal to eBall_GoldCoin count, so a ready item
+                // ball yields eBall_Non.
+                if (m_Player_BallList[i].Get_isReady() && m_Player_BallList[i].gameObject.activeSelf && m_Player_BallList[i].m_BallType >= eBallType.eBall_Normal && m_Player_BallList[i].m_BallType <= eBallType.eBall_GoldCoin) {
                     ballType = m_Player_BallList[i].m_BallType;
                     break;
                 }

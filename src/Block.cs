@@ -110,7 +110,7 @@ public class Block : MonoBehaviour
         // Items and objects in this enum range always show their own icon instead of a random gem
         // or ball, so m_GemNum and m_BallNum stay at the zero set above and OnDisable falls
         // through to the special-effect branch.
-        if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Scissors)
+        if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Lightning)
         {
             if(_blockDetailType == COMMON.eBlockDetailType.eBlock_Item_Banana)
             {
@@ -512,34 +512,34 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_SpecialBlockSprite_1x1_List[1];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BlackHole && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Scissors)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BlackHole && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Lightning)
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_SpecialBlockSprite_1x1_List[0];
                 }
                 else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Normal && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Normal + 4)
                 {
                     // Each colour family occupies five consecutive enum values and five
-                    // consecutive sprite slots: Normal uses 0..4, Brown 5..9, Blue 10..14, Red
-                    // 15..19, Green 20..24. Indexing Normal directly by its enum value assumes
+                    // consecutive sprite slots: Normal uses 0..4, Heart 5..9, Glass 10..14, Iron
+                    // 15..19, Jewel 20..24. Indexing Normal directly by its enum value assumes
                     // eBlock_Normal is 0.
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
                 {
-                    // Example: eBlock_Brown + 2 maps to sprite index 2 + 5 = 7.
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Brown + 5];
+                    // Example: eBlock_Heart + 2 maps to sprite index 2 + 5 = 7.
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Heart + 5];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Blue + 10];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Glass + 10];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Red && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Red + 15];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Iron + 15];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Green && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Green + 20];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Jewel + 20];
                 }
 
                 #endregion
@@ -580,21 +580,21 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Brown + 5];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Heart + 5];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Blue + 10];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Glass + 10];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Red && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Red + 15];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Iron + 15];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Green && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Green + 20];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_1_Left_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Jewel + 20];
                 }
                 #endregion
                 break;
@@ -634,21 +634,21 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Brown + 5];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Heart + 5];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Blue + 10];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Glass + 10];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Red && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Red + 15];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Iron + 15];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Green && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Green + 20];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2_Right_L_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Jewel + 20];
                 }
                 #endregion
                 break;
@@ -714,7 +714,7 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_SpecialBlockSprite_2x2_List[4];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BlackHole && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Scissors)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BlackHole && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Lightning)
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_SpecialBlockSprite_2x2_List[3];
                 }
@@ -722,21 +722,21 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Brown + 5];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Heart + 5];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Blue + 10];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Glass + 10];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Red && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Red + 15];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Iron + 15];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Green && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Green + 20];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_2x2_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Jewel + 20];
                 }
                 #endregion
                 break;
@@ -794,21 +794,21 @@ public class Block : MonoBehaviour
                 {
                     m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Brown + 5];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Heart + 5];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Blue + 10];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Glass + 10];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Red && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Red + 15];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Iron + 15];
                 }
-                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Green && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+                else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
                 {
-                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Green + 20];
+                    m_SpriteRenderer.sprite = m_BlockList_Controller.m_BlockSprite_3x3_List[(int)_blockDetailType - (int)COMMON.eBlockDetailType.eBlock_Jewel + 20];
                 }
                 #endregion
                 break;
@@ -920,32 +920,32 @@ public class Block : MonoBehaviour
             return;
         }
 
-        // Base score by colour family: Normal 1, Brown 2, Blue and item/object blocks 3, Red 4,
-        // Green 5; others score 1.
+        // Base score by colour family: Normal 1, Heart 2, Glass and item/object blocks 3, Iron 4,
+        // Jewel 5; others score 1.
         int _getScore = 1;
 
         if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Normal && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Normal + 4)
         {
             _getScore = 1;
         }
-        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Brown && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Brown + 4)
+        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Heart && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Heart + 4)
         {
             _getScore = 2;
         }
-        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Blue && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Blue + 4 || m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Scissors)
+        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Glass && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Glass + 4 || m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Lightning)
         {
             _getScore = 3;
         }
-        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Red && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Red + 4)
+        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Iron && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Iron + 4)
         {
             _getScore = 4;
         }
-        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Green && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Green + 4)
+        else if (m_BlockDetailType >= COMMON.eBlockDetailType.eBlock_Jewel && m_BlockDetailType <= COMMON.eBlockDetailType.eBlock_Jewel + 4)
         {
             _getScore = 5;
         }
 
-        // Scaled by size: single-cell and L shapes x1, middle x2, big x3, e.g. a big Red block
+        // Scaled by size: single-cell and L shapes x1, middle x2, big x3, e.g. a big Iron block
         // gives 12.
         if(m_BlockType == COMMON.eBlockType.eBlock_Normal ||
             m_BlockType == COMMON.eBlockType.eBlock_Left_L ||

@@ -187,19 +187,19 @@ public class Effect_Controller : MonoBehaviour
                         {
                             main.startColor = new Color(210.0f / 255.0f, 210.0f / 255.0f, 210.0f / 255.0f, 1.0f);
                         }
-                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_YB && _blockDetailType <= COMMON.eBlockDetailType.eBlock_YB6) //   밝은 연두색
+                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Item_Note) //   밝은 연두색
                         {
                             main.startColor = new Color(193.0f / 255.0f, 199.0f / 255.0f, 103.0f / 255.0f, 1.0f);
                         }
-                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_BM && _blockDetailType <= COMMON.eBlockDetailType.eBlock_BM6) //   연하늘색
+                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Bomb && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Item_FootBall) //   연하늘색
                         {
                             main.startColor = new Color(136.0f / 255.0f, 189.0f / 255.0f, 216.0f / 255.0f, 1.0f);
                         }
-                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_ItemGreen_0 && _blockDetailType <= COMMON.eBlockDetailType.eBlock_ItemGreen_2) //   연한 녹색
+                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BallSpeedUp && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_PowerBall) //   연한 녹색
                         {
                             main.startColor = new Color(136.0f / 255.0f, 219.0f / 255.0f, 148.0f / 255.0f, 1.0f);
                         }
-                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_IronBack_0 && _blockDetailType <= COMMON.eBlockDetailType.eBlock_IronBack_7) //   연한 회색
+                        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Object_BlackHole && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Object_Lightning) //   연한 회색
                         {
                             main.startColor = new Color(82.0f / 255.0f, 82.0f / 255.0f, 82.0f / 255.0f, 1.0f);
                         }
@@ -208,7 +208,7 @@ public class Effect_Controller : MonoBehaviour
                         particleSystem.transform.position = new Vector3(_blockPos.x, _blockPos.y, particleSystem.transform.position.z);
                         particleSystem.Play();
                         // The sound is chosen by detail-type range, so these also depend on enum
-                        // order. Types not covered, such as bomb, YB, BM, ItemGreen and IronBack,
+                        // order. Types not covered, such as bomb, item and object blocks,
                         // fall through to eSE_Block_2.
                         if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Normal && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Normal_5)
                         {

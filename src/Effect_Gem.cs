@@ -143,17 +143,17 @@ public class Effect_Gem : MonoBehaviour {
         m_isBall = false;
         m_BlockDetailType = _blockDetailType;
 
-        // The sprite index is the offset from the first type in the range. For example, YB + 2
+        // The sprite index is the offset from the first type in the range. For example, eBlock_Item_Banana + 2
         // selects m_BananaSpriteList[2]. Types outside both ranges keep the previous sprite and
         // trail colour.
-        if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_YB && _blockDetailType <= COMMON.eBlockDetailType.eBlock_YB6)
+        if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Banana && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Item_Note)
         {
-            m_GemSprite.sprite = m_Effect_Gem_Controller.m_BananaSpriteList[_blockDetailType - COMMON.eBlockDetailType.eBlock_YB];
+            m_GemSprite.sprite = m_Effect_Gem_Controller.m_BananaSpriteList[_blockDetailType - COMMON.eBlockDetailType.eBlock_Item_Banana];
             m_TrailRenderer.startColor = new Color(1.0f, 1.0f, 0.0f, 110.0f / 255.0f); //   노란색
         }
-        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_BM && _blockDetailType <= COMMON.eBlockDetailType.eBlock_BM6)
+        else if (_blockDetailType >= COMMON.eBlockDetailType.eBlock_Item_Bomb && _blockDetailType <= COMMON.eBlockDetailType.eBlock_Item_FootBall)
         {
-            m_GemSprite.sprite = m_Effect_Gem_Controller.m_BombSpriteList[_blockDetailType - COMMON.eBlockDetailType.eBlock_BM];
+            m_GemSprite.sprite = m_Effect_Gem_Controller.m_BombSpriteList[_blockDetailType - COMMON.eBlockDetailType.eBlock_Item_Bomb];
             m_TrailRenderer.startColor = new Color(1.0f, 173.0f / 255.0f, 1.0f, 110.0f / 255.0f); //   연분홍색
         }
         m_ShadowSprite.sprite = m_GemSprite.sprite;

@@ -79,7 +79,7 @@ public class GameCenterManager : MonoBehaviour
     {
         if (Social.localUser.authenticated)
         {
-            Social.ReportScore(_bestScore, "YOUR_LEADERBOARD_ID", (bool success) =>
+            Social.ReportScore(_bestScore, GPGSIds.leaderboard, (bool success) =>
             {
                 if (success)
                 {
@@ -119,7 +119,7 @@ public class GameCenterManager : MonoBehaviour
         string data = m_DataManager.Load_Data("Marble_" + 5 + "_Buy");
         if (_score >= 500)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_TWIN";
+            string achievementID = GPGSIds.achievement_score_500;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -147,7 +147,7 @@ public class GameCenterManager : MonoBehaviour
 
         if (_level >= 10)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_HEART";
+            string achievementID = GPGSIds.achievement_level_10;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -183,7 +183,7 @@ public class GameCenterManager : MonoBehaviour
 
         if (AddLuckyCoinCount >= 50)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_CLOVER";
+            string achievementID = GPGSIds.achievement_luckycoin_50;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -209,7 +209,7 @@ public class GameCenterManager : MonoBehaviour
         string data = m_DataManager.Load_Data("Marble_" + 27 + "_Buy");
         if (_score >= 3000)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_DOG";
+            string achievementID = GPGSIds.achievement_score_3000;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -238,7 +238,7 @@ public class GameCenterManager : MonoBehaviour
 
         if (_score >= 2000)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_DEVELOPERHAND";
+            string achievementID = GPGSIds.achievement_score_2000;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -274,7 +274,7 @@ public class GameCenterManager : MonoBehaviour
         string data = m_DataManager.Load_Data("Device_" + 10 + "_Buy");
         if (AddUseBallCount >= 1000)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_PIRATESCAP";
+            string achievementID = GPGSIds.achievement_ball_1000;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
 
             // 이미 잠금해제 했다면..
@@ -301,7 +301,7 @@ public class GameCenterManager : MonoBehaviour
 
         if (_score >= 1000)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_LIGHTUP";
+            string achievementID = GPGSIds.achievement_score_1000;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
             // 이미 잠금해제 했다면..
             if (data != null)
@@ -327,7 +327,7 @@ public class GameCenterManager : MonoBehaviour
 
         if (_level >= 15)
         {
-            string achievementID = "YOUR_ACHIEVEMENT_ID_ARMOR";
+            string achievementID = GPGSIds.achievement_level_15;
             GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress(achievementID, 100.0f, null);
             // 이미 잠금해제 했다면..
             if (data != null)

@@ -185,6 +185,13 @@ public class IAPManager : MonoBehaviour, IStoreListener
         {
             m_StoreController.ConfirmPendingPurchase(product);
         }
+
+        GameObject obj = GameObject.Find("Title_Manager");
+        if (obj != null)
+        {
+            obj.SendMessage("Hide_BuyLoding");
+            obj.SendMessage("Show_BuyFailed");
+        }
     }
 
 

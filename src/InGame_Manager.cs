@@ -389,6 +389,12 @@ public class InGame_Manager : MonoBehaviour
 		{
 			m_InGamePause_Popup.SetActive(true);	
 			
+			if( m_TouchController==null )
+			{
+				m_TouchController 	= TouchController.Shared;	
+			}
+			m_TouchController.Set_PauseOn();
+			
 			if(m_SoundManager==null)
 			{
 				m_SoundManager	= SoundManager.GetInstance();	

@@ -139,10 +139,10 @@ public class Player_Ball : MonoBehaviour
 			return;
 
 		if( InGame_Manager.Shared.m_isMiniGame == false && m_InGame_GetFeverGage.Get_isOnPowerBall() ) {
-			// Only ball types from eBall_Normal through eBall_BounceTrap become power balls. Any
+			// Only ball types from eBall_Normal through eBall_GoldCoin become power balls. Any
 			// older line is replaced so a reused ball never holds two.
 			if((int)m_BallType >= (int)(COMMON.eBallType.eBall_Normal) && 
-			   (int)m_BallType <= (int)(COMMON.eBallType.eBall_BounceTrap)){
+			   (int)m_BallType <= (int)(COMMON.eBallType.eBall_GoldCoin)){
 
 				if(_powerBallLine != null)
 				{
@@ -582,10 +582,10 @@ public class Player_Ball : MonoBehaviour
 	// 볼 파괴
 	private void Die(){
 
-		// Monster ball types in this enum range are destroyed. All other types are reset and
-		// deactivated for pooling.
-		if((int)m_BallType >= (int)(COMMON.eBallType.eBall_Monster_LBoomerang) &&
-		   (int)m_BallType <= (int)(COMMON.eBallType.eBall_Monster_A)){
+		// Item ball types in this enum range are made for each use, so they are destroyed. All
+		// other types are reset and deactivated for pooling.
+		if((int)m_BallType >= (int)(COMMON.eBallType.eBall_Banana) &&
+		   (int)m_BallType <= (int)(COMMON.eBallType.eBall_FootBall)){
 			
 			Destroy(this.gameObject);
 			
@@ -753,7 +753,7 @@ public class Player_Ball : MonoBehaviour
 
 
 	/// <summary>
-	/// Resets and pools at once, with no 0.5 s delay. Monster balls are deactivated here, not
+	/// Resets and pools at once, with no 0.5 s delay. Item balls are deactivated here, not
 	/// destroyed.
 	/// </summary>
 	public void Set_BlockLine_Die()

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Shop_Ball_Button : MonoBehaviour
 {
-    public COMMON.eBallType m_BallType = COMMON.eBallType.eBall_Basic;
+    public COMMON.eBallType m_BallType = COMMON.eBallType.eBall_Normal;
     public UI2DSprite m_Button = null;
     public GameObject m_Shadow = null;
     public Transform m_Button_Icon = null;
@@ -42,7 +42,7 @@ public class Shop_Ball_Button : MonoBehaviour
     {
         m_DataManager = DataManager.Shard;
         // The basic ball is always written as owned, so it can be selected without buying.
-        if (m_BallType == COMMON.eBallType.eBall_Basic)
+        if (m_BallType == COMMON.eBallType.eBall_Normal)
         {
             m_DataManager.Save_Data("Marble_" + (((int)m_BallType)).ToString() + "_Buy", "True");
             m_isBuy = true;
@@ -243,13 +243,13 @@ public class Shop_Ball_Button : MonoBehaviour
                 m_Button.color = new Color((132f / 255f), (228f / 255f), (253f / 255f), 1f);
             }
             Marble_List.Shared.Set_CurBallType(m_BallType,m_isBuy);
-            // The button sound is skipped only when Start sets m_StartSound around its own Set_On
-            // call.
+            // The button sound is skipped while m_StartSound is set for a silent selection.
             if (m_StartSound == false)
             {
                 SoundManager.GetInstance().Play_SE(COMMON.eSE.eSE_Button);
-                m_StartSound = false;
             }
+            // Reset so later presses play the sound.
+            m_StartSound = false;
         }
 
     }

@@ -12,8 +12,8 @@ public class Shop_Buy_Button : UI_Button_Base
     public UILabel m_PriceShadow = null;
     public GameObject m_BuyEffect = null;
 
-    private COMMON.eBallType m_BallType = COMMON.eBallType.eBall_Basic;
-    private COMMON.eDeviceType m_DeviceType = COMMON.eDeviceType.eDevice_Basic;
+    private COMMON.eBallType m_BallType = COMMON.eBallType.eBall_Normal;
+    private COMMON.eDeviceType m_DeviceType = COMMON.eDeviceType.eDevice_Normal;
     private DataManager m_DataManager = null;
 
     void OnDestroy()
@@ -36,7 +36,7 @@ public class Shop_Buy_Button : UI_Button_Base
         m_BallType = _ballType;
         string vBuyCheck = m_DataManager.Load_Data("Marble_" + (((int)_ballType)).ToString() + "_Buy");
         // The basic ball hides the button even if its key was never saved.
-        if (vBuyCheck != null || _ballType == COMMON.eBallType.eBall_Basic)
+        if (vBuyCheck != null || _ballType == COMMON.eBallType.eBall_Normal)
         {
             gameObject.SetActive(false);
         }
@@ -179,9 +179,7 @@ public class Shop_Buy_Button : UI_Button_Base
                 m_Icon.enabled = false;
                 m_IconShadow.enabled = m_Icon.enabled;
 
-                // This branch shows 1500 as the best-score goal, while Shop_Ball_Button shows 3000
-                // for the same ball.
-                m_Price.text = LanguageManager.GetInstance().GetWord("#BestScore") + "\n1500";
+                m_Price.text = LanguageManager.GetInstance().GetWord("#BestScore") + "\n3000";
                 m_PriceShadow.text = m_Price.text;
 
                 m_Price.spacingX = 0;
@@ -317,7 +315,7 @@ public class Shop_Buy_Button : UI_Button_Base
 
         m_DeviceType = _deviceType;
         string vBuyCheck = m_DataManager.Load_Data("Device_" + (((int)_deviceType)).ToString() + "_Buy");
-        if (vBuyCheck != null || _deviceType == COMMON.eDeviceType.eDevice_Basic)
+        if (vBuyCheck != null || _deviceType == COMMON.eDeviceType.eDevice_Normal)
         {
             gameObject.SetActive(false);
         }
@@ -385,9 +383,9 @@ public class Shop_Buy_Button : UI_Button_Base
                 m_Icon.enabled = false;
                 m_IconShadow.enabled = m_Icon.enabled;
 
-                // Unlike the Clover count, this starts at 0, so with no saved ball count the label
-                // shows 0 rather than 1000. With 250 saved it shows 750.
-                int t_Count = 0;
+                // Like the Clover count, this starts at its goal: with no saved ball count the label
+                // shows 1000. With 250 saved it shows 750.
+                int t_Count = 1000;
                 string t_CountString = m_DataManager.Load_Data("UseBallCount");
                 if (t_CountString != null)
                 {

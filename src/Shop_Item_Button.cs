@@ -102,11 +102,11 @@ public class Shop_Item_Button : MonoBehaviour
                 {
                     m_Price.text = PriceManager.Shared.m_BananaPrice_List[(int)m_BallType - (int)global::COMMON.eBallType.eBall_Banana - 1].m_Price.ToString();
                 }
-                else if((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Mine)
+                else if((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_FootBall)
                 {
                     m_Price.text = PriceManager.Shared.m_BombPrice_List[(int)m_BallType - (int)global::COMMON.eBallType.eBall_Bomb - 1].m_Price.ToString();
                 }
-                else if((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Super)
+                else if((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Beam_6)
                 {
                     m_Price.text = PriceManager.Shared.m_BeamPrice_List[(int)m_BallType - (int)global::COMMON.eBallType.eBall_Beam - 1].m_Price.ToString();
                 }
@@ -217,12 +217,12 @@ public class Shop_Item_Button : MonoBehaviour
                     m_DataManager.Save_Data("Select_Banana", ((int)m_BallType).ToString());
                     m_Shop_Banana_List.Set_BuyIcon();
                 }
-                else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Mine)
+                else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_FootBall)
                 {
                     m_DataManager.Save_Data("Select_Bomb", ((int)m_BallType).ToString());
                     m_Shop_Bomb_List.Set_BuyIcon();
                 }
-                else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Super)
+                else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Beam_6)
                 {
                     m_DataManager.Save_Data("Select_Beam", ((int)m_BallType).ToString());
                     m_Shop_Beam_List.Set_BuyIcon();
@@ -237,9 +237,9 @@ public class Shop_Item_Button : MonoBehaviour
             // description follow whatever is highlighted.
             if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Banana && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Note)
                 m_Shop_Banana_List.Set_CurItemType(m_BallType, m_isBuy);
-            else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Mine)
+            else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Bomb && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_FootBall)
                 m_Shop_Bomb_List.Set_CurItemType(m_BallType, m_isBuy);
-            else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Super)
+            else if ((int)m_BallType >= (int)global::COMMON.eBallType.eBall_Beam && (int)m_BallType <= (int)global::COMMON.eBallType.eBall_Beam_6)
                 m_Shop_Beam_List.Set_CurItemType(m_BallType, m_isBuy);
         }
         else

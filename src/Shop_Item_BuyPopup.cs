@@ -84,52 +84,52 @@ public class Shop_Item_BuyPopup : UI_Popup_Base
 			}
 		}
 
-		// Types strictly between eItem_Banana and eItem_Bomb are banana items; the group marker
-		// value itself shows nothing here.
-		if(_ballType > COMMON.eBallType.eItem_Banana && _ballType < COMMON.eBallType.eItem_Bomb)
+		// Types strictly between eBall_Banana and eBall_Bomb are banana items; the free first
+		// skin itself shows nothing here.
+		if(_ballType > COMMON.eBallType.eBall_Banana && _ballType < COMMON.eBallType.eBall_Bomb)
 		{
-			// Icon and price lists are indexed from the first type after the marker, so the marker
-			// plus 1 gives index 0.
-			m_BananaList[(int)_ballType - (int)COMMON.eBallType.eItem_Banana - 1].SetActive(true);
+			// Icon and price lists are indexed from the first type after the free skin, so the
+			// free skin plus 1 gives index 0.
+			m_BananaList[(int)_ballType - (int)COMMON.eBallType.eBall_Banana - 1].SetActive(true);
 			
 			// Title and text lists are indexed by the offset without the minus one, unlike the
-			// icon and price lists, so for marker plus 1 this reads index 1; the seven localized
-			// strings leave index 0 and the offset 7 reachable.
-			m_Title.text = m_Shop_Item_Manager.m_Banana_Title_List[(int)_ballType - (int)COMMON.eBallType.eItem_Banana];
+			// icon and price lists, so for the free skin plus 1 this reads index 1; index 0 of
+			// the seven localized strings is the free skin's.
+			m_Title.text = m_Shop_Item_Manager.m_Banana_Title_List[(int)_ballType - (int)COMMON.eBallType.eBall_Banana];
 			m_TitleShadow.text = m_Title.text;
 			
-			m_Text.text = m_Shop_Item_Manager.m_Banana_Text_List[(int)_ballType - (int)COMMON.eBallType.eItem_Banana];
+			m_Text.text = m_Shop_Item_Manager.m_Banana_Text_List[(int)_ballType - (int)COMMON.eBallType.eBall_Banana];
 			m_TextShadow.text = m_Text.text;
 			
-			m_Price.text = PriceManager.Shared.m_BananaPrice_List[(int)_ballType - (int)COMMON.eBallType.eItem_Banana - 1].m_Price.ToString();
+			m_Price.text = PriceManager.Shared.m_BananaPrice_List[(int)_ballType - (int)COMMON.eBallType.eBall_Banana - 1].m_Price.ToString();
 			m_PriceShadow.text = m_Price.text;
 		}
-		else if(_ballType > COMMON.eBallType.eItem_Bomb && _ballType < COMMON.eBallType.eItem_Beam)
+		else if(_ballType > COMMON.eBallType.eBall_Bomb && _ballType < COMMON.eBallType.eBall_Beam)
 		{
-			m_BombList[(int)_ballType - (int)COMMON.eBallType.eItem_Bomb - 1].SetActive(true);
+			m_BombList[(int)_ballType - (int)COMMON.eBallType.eBall_Bomb - 1].SetActive(true);
 			
-			m_Title.text = m_Shop_Item_Manager.m_Bomb_Title_List[(int)_ballType - (int)COMMON.eBallType.eItem_Bomb];
+			m_Title.text = m_Shop_Item_Manager.m_Bomb_Title_List[(int)_ballType - (int)COMMON.eBallType.eBall_Bomb];
 			m_TitleShadow.text = m_Title.text;
 			
-			m_Text.text = m_Shop_Item_Manager.m_Bomb_Text_List[(int)_ballType - (int)COMMON.eBallType.eItem_Bomb];
+			m_Text.text = m_Shop_Item_Manager.m_Bomb_Text_List[(int)_ballType - (int)COMMON.eBallType.eBall_Bomb];
 			m_TextShadow.text = m_Text.text;
 			
-			m_Price.text = PriceManager.Shared.m_BombPrice_List[(int)_ballType - (int)COMMON.eBallType.eItem_Bomb - 1].m_Price.ToString();
+			m_Price.text = PriceManager.Shared.m_BombPrice_List[(int)_ballType - (int)COMMON.eBallType.eBall_Bomb - 1].m_Price.ToString();
 			m_PriceShadow.text = m_Price.text;
 		}
-		else if(_ballType > COMMON.eBallType.eItem_Beam)
+		else if(_ballType > COMMON.eBallType.eBall_Beam)
 		{
-			m_BeamList[(int)_ballType - (int)COMMON.eBallType.eItem_Beam - 1].SetActive(true);
+			m_BeamList[(int)_ballType - (int)COMMON.eBallType.eBall_Beam - 1].SetActive(true);
 			
 			// As with bananas, title and text use the offset without the minus one; there are only
-			// six beam strings, so offset 6 is the last index they hold.
-			m_Title.text = m_Shop_Item_Manager.m_Beam_Title_List[(int)_ballType - (int)COMMON.eBallType.eItem_Beam];
+			// six beam strings, so offset 5 is the last index they hold.
+			m_Title.text = m_Shop_Item_Manager.m_Beam_Title_List[(int)_ballType - (int)COMMON.eBallType.eBall_Beam];
 			m_TitleShadow.text = m_Title.text;
 			
-			m_Text.text = m_Shop_Item_Manager.m_Beam_Text_List[(int)_ballType - (int)COMMON.eBallType.eItem_Beam];
+			m_Text.text = m_Shop_Item_Manager.m_Beam_Text_List[(int)_ballType - (int)COMMON.eBallType.eBall_Beam];
 			m_TextShadow.text = m_Text.text;
 			
-			m_Price.text = PriceManager.Shared.m_BeamPrice_List[(int)_ballType - (int)COMMON.eBallType.eItem_Beam - 1].m_Price.ToString();
+			m_Price.text = PriceManager.Shared.m_BeamPrice_List[(int)_ballType - (int)COMMON.eBallType.eBall_Beam - 1].m_Price.ToString();
 			m_PriceShadow.text = m_Price.text;
 		}
 	}
@@ -140,11 +140,11 @@ public class Shop_Item_BuyPopup : UI_Popup_Base
 	/// </summary>
 	public void	Set_Buy()
 	{
-		// Unlike Set_Item, this range includes the group marker, and for the marker the price
-		// index works out to -1.
-		if(m_CurBallType >= COMMON.eBallType.eItem_Banana && m_CurBallType <= COMMON.eBallType.eItem_RevivalBanana)
+		// Unlike Set_Item, this range includes the free first skin, and for it the price index
+		// works out to -1.
+		if(m_CurBallType >= COMMON.eBallType.eBall_Banana && m_CurBallType <= COMMON.eBallType.eBall_Note)
 		{
-			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BananaPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eItem_Banana - 1].m_Price) == true)
+			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BananaPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eBall_Banana - 1].m_Price) == true)
 			{
 				// The purchase flag is saved under a key built from the enum's numeric value, so
 				// renumbering COMMON.eBallType changes which saved key each item reads.
@@ -161,9 +161,9 @@ public class Shop_Item_BuyPopup : UI_Popup_Base
 				UI_SceneChange.Shared.Set_SceneChange(COMMON.eSceneType.eShop_Gem);
 			}
 		}
-		else if(m_CurBallType >= COMMON.eBallType.eItem_Bomb && m_CurBallType <= COMMON.eBallType.eItem_Diarrhea)
+		else if(m_CurBallType >= COMMON.eBallType.eBall_Bomb && m_CurBallType <= COMMON.eBallType.eBall_FootBall)
 		{
-			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BombPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eItem_Bomb - 1].m_Price) == true)
+			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BombPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eBall_Bomb - 1].m_Price) == true)
 			{
 				DataManager.Shard.Save_Data("Item_" + ((int)m_CurBallType).ToString() + "_Buy", "True");
 				Shop_Bomb_List.Shared.Set_Item(m_CurBallType, true);
@@ -178,9 +178,9 @@ public class Shop_Item_BuyPopup : UI_Popup_Base
 				UI_SceneChange.Shared.Set_SceneChange(COMMON.eSceneType.eShop_Gem);
 			}
 		}
-		else if(m_CurBallType >= COMMON.eBallType.eItem_Beam && m_CurBallType <= COMMON.eBallType.eItem_ThinkClear)
+		else if(m_CurBallType >= COMMON.eBallType.eBall_Beam && m_CurBallType <= COMMON.eBallType.eBall_Beam_6)
 		{
-			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BeamPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eItem_Beam - 1].m_Price) == true)
+			if(Shop_MyGem_Controller.Shared.Use_Gem(PriceManager.Shared.m_BeamPrice_List[(int)m_CurBallType - (int)COMMON.eBallType.eBall_Beam - 1].m_Price) == true)
 			{
 				DataManager.Shard.Save_Data("Item_" + ((int)m_CurBallType).ToString() + "_Buy", "True");
 				Shop_Beam_List.Shared.Set_Item(m_CurBallType, true);

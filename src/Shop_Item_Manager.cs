@@ -79,8 +79,8 @@ public class Shop_Item_Manager : MonoBehaviour
 
 		m_LanguageManager = LanguageManager.GetInstance();
 
-		// Order matters: the popup indexes these lists by the item type's offset from its group
-		// marker, so entry N sits at index N-1.
+		// Order matters: the popup indexes these lists by the item type's offset from its group's
+		// first item, so entry N sits at index N-1.
 		m_Banana_Title_List.Add(m_LanguageManager.GetWord("#Shop_Item_BananaTitle_1"));
 		m_Banana_Title_List.Add(m_LanguageManager.GetWord("#Shop_Item_BananaTitle_2"));
 		m_Banana_Title_List.Add(m_LanguageManager.GetWord("#Shop_Item_BananaTitle_3"));

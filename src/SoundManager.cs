@@ -137,12 +137,9 @@ public class SoundManager : MonoBehaviour {
 			this.m_BGM_AudioSource.Play();
 		}
 	}
-	/// <summary>
-	/// This assigns the main menu clip, not m_InGameBGM, and always restarts playback.
-	/// </summary>
 	public void Play_InGame_BGM()
 	{
-		this.m_BGM_AudioSource.clip = m_MainMenuBGM;
+		this.m_BGM_AudioSource.clip = m_InGameBGM;
 		//音楽再生
 		this.m_BGM_AudioSource.Play();
 	}

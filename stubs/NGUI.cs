@@ -1,0 +1,54 @@
+// Stands in for NGUI (Tasharen Entertainment's UI plug-in): the three widgets src/ uses,
+// UILabel, UI2DSprite and UIPanel. Buttons are not a type here: the host sends a button's
+// method to its object, as an NGUI button's onClick does.
+using UnityEngine;
+
+public class UILabel : MonoBehaviour
+{
+    string m_text;
+
+    // Prints when the text changes while the label's object is active in the hierarchy.
+    public string text
+    {
+        get { return m_text; }
+        set
+        {
+            if (m_text == value) return;
+            m_text = value;
+            if (gameObject != null && gameObject.activeInHierarchy)
+                Engine.Print($"label {gameObject.name}: {m_text}");
+        }
+    }
+
+    public int spacingX;
+    public int spacingY;
+    public Vector2 effectDistance;
+    public int width;
+    public int height;
+    public Color color = Color.white;
+}
+
+public class UI2DSprite : MonoBehaviour
+{
+    public Sprite sprite2D;
+    public Color color = Color.white;
+    public float fillAmount = 1f;
+    public int width;
+    public int height;
+}
+
+public class UIPanel : MonoBehaviour
+{
+    float m_clipWidth;
+    float m_clipHeight;
+
+    // The clip region's size, as the last SetRect left it.
+    public float width { get { return m_clipWidth; } }
+    public float height { get { return m_clipHeight; } }
+
+    public void SetRect(float x, float y, float width, float height)
+    {
+        m_clipWidth = width;
+        m_clipHeight = height;
+    }
+}
