@@ -401,6 +401,7 @@ namespace UnityEngine
             foreach (var go in all.ToArray())
                 if (!go.destroyed && go.transform.parentT == null && !go.keep && !go.prefab) Kill(go);
             CurrentScene = name;
+            Print("scene: " + name);
             building++;
             try { builder(); }
             finally { building--; }

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class UILabel : MonoBehaviour
 {
-    string m_text;
+    string m_text = "";
 
     // Prints when the text changes while the label's object is active in the hierarchy.
     public string text
