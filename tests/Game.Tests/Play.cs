@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +12,17 @@ static class Play
 {
     public static readonly List<string> Lines = new List<string>();
 
+    // IAPManager clears its product ids when it is destroyed, which only a new run in the same
+    // process (a test) meets: they are put back as the program starts with them.
+    static readonly (FieldInfo field, object value)[] ProductIds = Array.ConvertAll(
+        typeof(IAPManager).GetFields(BindingFlags.Public | BindingFlags.Static), f => (f, f.GetValue(null)));
+
     // A new run from the logo with no saved data (or with the given saves), up to the title.
     public static void Start(params (string key, string value)[] saves)
     {
         Engine.Reset();
-        typeof(COMMON.Common).GetField("instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+        foreach (var (field, value) in ProductIds) field.SetValue(null, value);
+        typeof(COMMON.Common).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PlayerPrefs.FilePath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
         foreach (var (key, value) in saves) DataManager.Shard.Save_Data(key, value);
         Lines.Clear();

@@ -1,0 +1,35 @@
+using UnityEngine;
+using Xunit;
+
+// The start: the host plays from the logo on its own scenes.
+public class StartTests
+{
+    [Fact]
+    public void LogoLeadsToTitleAndPlayShootsTheReadyBall()
+    {
+        Play.Start();
+        Assert.True(Play.Printed("sound: eSE_ResultShow"));
+        Play.Do("press Title_Manager Play");
+        Engine.Run(3);
+        Assert.Equal("Scene_InGame", Engine.CurrentScene);
+        Assert.Equal(COMMON.eBallType.eBall_Normal, BallController.Shared.Get_Current_Ready_Ball());
+        Play.Lines.Clear();
+        Play.Do("touch 0 -3");
+        Play.Do("drag 1 2");
+        Play.Do("release 1 2");
+        Assert.True(Play.Printed("sound: eSE_BallShoot"));
+        Assert.True(Play.Printed("label BallCount: 41"));
+    }
+
+    [Fact]
+    public void ShopOpensFromTitleAndBackReturns()
+    {
+        Play.Start();
+        Play.Do("press Title_Manager Scene_Shop");
+        Engine.Run(1);
+        Assert.Equal("Scene_Shop", Engine.CurrentScene);
+        Play.Do("back");
+        Engine.Run(1);
+        Assert.Equal("Scene_Title", Engine.CurrentScene);
+    }
+}
