@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -14,6 +15,7 @@ static class Program
         Console.OutputEncoding = Encoding.UTF8;
         PlayerPrefs.FilePath = Path.Combine(AppContext.BaseDirectory, "playerprefs.txt");
         Engine.Output = Console.WriteLine;
+        Engine.AfterFrame = WatchPopups;
         Scenes.Register();
         SceneManager.LoadScene("Scene_Logo");
         Engine.Step();
@@ -79,6 +81,22 @@ static class Program
         }
         Engine.Step();
         return true;
+    }
+
+    static readonly HashSet<UI_Popup_Base> shownPopups = new HashSet<UI_Popup_Base>();
+
+    // Prints each popup that opens or closes: a popup shows while its root is active.
+    public static void WatchPopups()
+    {
+        foreach (var go in Engine.Objects)
+        {
+            var popup = go.GetComponent<UI_Popup_Base>();
+            if (popup == null) continue;
+            bool shown = go.activeInHierarchy;
+            if (shown && shownPopups.Add(popup)) Engine.Print("popup " + go.transform.parent.name + ": shown");
+            else if (!shown && shownPopups.Remove(popup)) Engine.Print("popup " + go.transform.parent.name + ": hidden");
+        }
+        shownPopups.RemoveWhere(p => p == null);
     }
 
     static GameObject Find(string name)

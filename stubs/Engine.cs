@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
@@ -272,6 +273,10 @@ namespace UnityEngine
 
         public static GameObject FindAny(string name) => GameObject.Find(name);
 
+        // The living scene objects, active or not, and a hook the host runs after every frame.
+        public static IEnumerable<GameObject> Objects => all.Where(go => !go.destroyed && !go.Root.prefab).ToArray();
+        public static Action AfterFrame;
+
         public static void Step(float dt = 1f / 60f)
         {
             frame++;
@@ -324,6 +329,7 @@ namespace UnityEngine
                 else Load(name, builder);
             }
             Input.EndFrame();
+            AfterFrame?.Invoke();
         }
 
         public static void Run(float seconds)

@@ -7,11 +7,13 @@ using COMMON;
 static partial class Scenes
 {
     // Ten bars with their shadows (shadows start hidden: they show the lit levels).
-    static void ShopSubBars(GameObject parent, List<UI2DSprite> bars, List<GameObject> shadows)
+    static void ShopSubBars(GameObject parent, Sprite unlit, List<UI2DSprite> bars, List<GameObject> shadows)
     {
         for (int i = 0; i < 10; i++)
         {
-            bars.Add(Make.Sprite2D("Bar_" + i, parent));
+            var bar = Make.Child<UI2DSprite>("Bar_" + i, parent);
+            bar.sprite2D = unlit;
+            bars.Add(bar);
             shadows.Add(Make.Obj("BarShadow_" + i, parent, false));
         }
     }
@@ -30,7 +32,7 @@ static partial class Scenes
         m.m_Text_Sub = Make.Label("TextSub", go); m.m_TextShadow_Sub = Make.Label("TextShadowSub", go);
         Sprite barPop = Make.Sprite("UpGradeBar_Pop"), barPush = Make.Sprite("UpGradeBar_Push");
         m.m_UpGradeBar_Pop = barPop; m.m_UpGradeBar_Push = barPush;
-        ShopSubBars(go, m.m_UpGradeBarList, m.m_UpGradeBarShadowList);
+        ShopSubBars(go, barPush, m.m_UpGradeBarList, m.m_UpGradeBarShadowList);
         m.m_UpGrade_Icon = Make.Obj("UpGrade_GemIcon", go);
         m.m_UpGrade_Price = Make.Label("UpGrade_Price", go);
         m.m_UpGrade_PriceShadow = Make.Label("UpGrade_PriceShadow", go);
@@ -51,7 +53,7 @@ static partial class Scenes
             b.m_Pop_Sprite = pop; b.m_Push_Sprite = push;
             b.m_UpGradeBar_Pop = barPop; b.m_UpGradeBar_Push = barPush;
             b.m_ShopMark = Make.Obj("ShopMark", b.gameObject, false);
-            ShopSubBars(b.gameObject, b.m_UpGradeBarList, b.m_UpGradeBarShadowList);
+            ShopSubBars(b.gameObject, barPush, b.m_UpGradeBarList, b.m_UpGradeBarShadowList);
             b.m_isOn = i == 0;                      // the upgrade shown when the scene opens
             m.m_UpGrade_ButtonList.Add(b);
         }

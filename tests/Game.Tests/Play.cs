@@ -27,6 +27,7 @@ static class Play
         foreach (var (key, value) in saves) DataManager.Shard.Save_Data(key, value);
         Lines.Clear();
         Engine.Output = Lines.Add;
+        Engine.AfterFrame = Program.WatchPopups;
         Scenes.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene("Scene_Logo");
         Engine.Step();
