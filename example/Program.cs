@@ -15,7 +15,7 @@ static class Program
         Console.OutputEncoding = Encoding.UTF8;
         PlayerPrefs.FilePath = Path.Combine(AppContext.BaseDirectory, "playerprefs.txt");
         Engine.Output = Console.WriteLine;
-        Engine.AfterFrame = WatchPopups;
+        Engine.AfterFrame = AfterFrame;
         Scenes.Register();
         SceneManager.LoadScene("Scene_Logo");
         Engine.Step();
@@ -81,6 +81,26 @@ static class Program
         }
         Engine.Step();
         return true;
+    }
+
+    public static void AfterFrame()
+    {
+        Touches();
+        WatchPopups();
+    }
+
+    // The contacts that no player reports: the all-clear probe, which sweeps the whole field,
+    // touches a block while any is left; a block that rises to the death line touches it.
+    static void Touches()
+    {
+        GameObject probe = GameObject.Find("Block_CheckCollider"), line = GameObject.Find("Block_Die");
+        if (probe == null && line == null) return;
+        foreach (var go in Engine.Objects)
+        {
+            if (!go.activeInHierarchy || go.tag != "Block_Normal") continue;
+            if (probe != null && probe.activeInHierarchy) Engine.Contact(probe, go);
+            if (line != null && line.activeInHierarchy && go.transform.position.y >= line.transform.position.y) Engine.Contact(line, go);
+        }
     }
 
     static readonly HashSet<UI_Popup_Base> shownPopups = new HashSet<UI_Popup_Base>();

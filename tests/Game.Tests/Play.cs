@@ -27,7 +27,7 @@ static class Play
         foreach (var (key, value) in saves) DataManager.Shard.Save_Data(key, value);
         Lines.Clear();
         Engine.Output = Lines.Add;
-        Engine.AfterFrame = Program.WatchPopups;
+        Engine.AfterFrame = Program.AfterFrame;
         Scenes.Register();
         UnityEngine.SceneManagement.SceneManager.LoadScene("Scene_Logo");
         Engine.Step();
