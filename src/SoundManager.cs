@@ -129,7 +129,7 @@ public class SoundManager : MonoBehaviour {
 	public void Play_MainMenu_BGM()
 	{
 		//再生しているか確認して再生されていなければ再生する
-		if(!this.m_BGM_AudioSource.isPlaying)
+		if(!this.m_BGM_AudioSource.isPlaying || this.m_BGM_AudioSource.clip != m_MainMenuBGM)
 		{
 			//流す曲を指定
 			this.m_BGM_AudioSource.clip = m_MainMenuBGM;

@@ -145,7 +145,7 @@ public class ShopTests
         Tap("Bomb_Button_3", "Set_On");
         Tap("Beam_Button_2", "Set_On");
         Assert.Equal(("1103", "1202"), (Play.Data("Select_Bomb"), Play.Data("Select_Beam")));
-        Assert.Equal(1, Count("popup Popup_ItemBuy: shown"));
+        Assert.Equal(1, Play.Lines.FindAll(l => l.StartsWith("popup Popup_ItemBuy: shown")).Count);
     }
 
     // 6. Free gems by video (no ad is ready: paid at once), unpaid packs, back to the sub-shop.
