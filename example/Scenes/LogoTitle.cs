@@ -84,16 +84,7 @@ static partial class Scenes
         Make.Word("Label_Exit", exit.gameObject, "#Title_Exit");
         manager.m_ExitPopup = exit;
 
-        // Restore popups: the loading popup under the names UI_Popup_Base checks for.
-        var loading = Make.Popup<UI_Popup_BuyLoding>("Popup_InAppBuyLoding", "Popup_InAppBuyLoding_Object", root);
-        loading.m_Text = Make.Label("Text", loading.gameObject);
-        loading.m_LodingIcon = Make.Sprite2D("LodingIcon", loading.gameObject).transform;
-        loading.m_LodingShadow = Make.Sprite2D("LodingShadow", loading.gameObject).transform;
-        manager.m_UI_Popup_BuyLoding = loading;
-
-        var failed = Make.Popup<UI_Popup_BuyFailed>("Popup_BuyFailed", "Popup_BuyFailed_Object", root);
-        failed.m_Text = Make.Label("Text", failed.gameObject);
-        manager.m_UI_Popup_BuyFailed = failed;
+        (manager.m_UI_Popup_BuyLoding, manager.m_UI_Popup_BuyFailed) = Make.StorePopups(root);
     }
 
     // A two-state option button: its sprite, shadow and icon.

@@ -58,6 +58,18 @@ static class Make
         return p;
     }
 
+    // The store's loading popup, under the names that UI_Popup_Base checks for, and its failure popup.
+    public static (UI_Popup_BuyLoding loading, UI_Popup_BuyFailed failed) StorePopups(GameObject parent)
+    {
+        var loading = Popup<UI_Popup_BuyLoding>("Popup_InAppBuyLoding", "Popup_InAppBuyLoding_Object", parent);
+        loading.m_Text = Label("Text", loading.gameObject);
+        loading.m_LodingIcon = Sprite2D("LodingIcon", loading.gameObject).transform;
+        loading.m_LodingShadow = Sprite2D("LodingShadow", loading.gameObject).transform;
+        var failed = Popup<UI_Popup_BuyFailed>("Popup_BuyFailed", "Popup_BuyFailed_Object", parent);
+        failed.m_Text = Label("Text", failed.gameObject);
+        return (loading, failed);
+    }
+
     // A localised label: its word is set by UI_Language_Text in Start.
     public static UILabel Word(string name, GameObject parent, string tag)
     {
@@ -74,5 +86,17 @@ static class Make
         var go = Obj("SceneChange", parent);
         go.AddComponent<UIPanel>().SetRect(0, 0, 2, 2);
         return go.AddComponent<UI_SceneChange>();
+    }
+}
+
+// A button whose click opens a popup (an NGUI button's onClick aimed at UI_Popup_Base.Show_Popup
+// in the inspector): `press OBJECT Show_Popup`.
+class PopupButton : MonoBehaviour
+{
+    public UI_Popup_Base m_Popup;
+
+    public void Show_Popup()
+    {
+        m_Popup.Show_Popup();
     }
 }

@@ -58,32 +58,11 @@ static partial class Scenes
         // effect shown beside it after the purchase.
         var doublePopup = Make.Popup<UI_Popup_Base>("Popup_DoubleCoin", "Popup_DoubleCoin_Object", root);
         manager.m_DoubleCoinPopup = doublePopup;
-        var offer = Make.Child<ShopHubPopupButton>("Button_DoubleCoin", root);
+        var offer = Make.Child<PopupButton>("Button_DoubleCoin", root);
         offer.m_Popup = doublePopup;
         manager.m_InfiniteDoubleGem = offer.gameObject;
         manager.m_InfiniteDoubleGem_Effect = Make.Obj("InfiniteDoubleGem_Effect", root, false);
 
-        // Store popups: the loading popup under the names UI_Popup_Base checks for.
-        var loading = Make.Popup<UI_Popup_BuyLoding>("Popup_InAppBuyLoding", "Popup_InAppBuyLoding_Object", root);
-        loading.m_Text = Make.Label("Text", loading.gameObject);
-        loading.m_LodingIcon = Make.Sprite2D("LodingIcon", loading.gameObject).transform;
-        loading.m_LodingShadow = Make.Sprite2D("LodingShadow", loading.gameObject).transform;
-        manager.m_UI_Popup_BuyLoding = loading;
-
-        var failed = Make.Popup<UI_Popup_BuyFailed>("Popup_BuyFailed", "Popup_BuyFailed_Object", root);
-        failed.m_Text = Make.Label("Text", failed.gameObject);
-        manager.m_UI_Popup_BuyFailed = failed;
-    }
-}
-
-// A button whose click opens a popup (an NGUI button's onClick aimed at UI_Popup_Base.Show_Popup
-// in the inspector): `press OBJECT Show_Popup`.
-class ShopHubPopupButton : MonoBehaviour
-{
-    public UI_Popup_Base m_Popup;
-
-    public void Show_Popup()
-    {
-        m_Popup.Show_Popup();
+        (manager.m_UI_Popup_BuyLoding, manager.m_UI_Popup_BuyFailed) = Make.StorePopups(root);
     }
 }
