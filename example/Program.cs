@@ -90,33 +90,60 @@ static class Program
     }
 
     // The contacts that no player reports: the all-clear probe, which sweeps the whole field,
-    // touches a block while any is left; a block that rises to the death line touches it.
+    // touches a block while any is left; a block that rises to the death line touches it; the
+    // fever beam touches the blocks and coins it covers.
     static void Touches()
     {
         GameObject probe = GameObject.Find("Block_CheckCollider"), line = GameObject.Find("Block_Die");
         if (probe == null && line == null) return;
+        var beam = (Player_Beam)UnityEngine.Object.FindObjectOfType(typeof(Player_Beam));
         foreach (var go in Engine.Objects)
         {
-            if (!go.activeInHierarchy || go.tag != "Block_Normal") continue;
+            if (!go.activeInHierarchy) continue;
+            if (beam != null && (go.tag == "Block_Normal" || go.tag == "LuckyCoin") && OnBeam(beam, go.transform.position)) Engine.Contact(beam.gameObject, go);
+            if (go.tag != "Block_Normal") continue;
             if (probe != null && probe.activeInHierarchy) Engine.Contact(probe, go);
             if (line != null && line.activeInHierarchy && go.transform.position.y >= line.transform.position.y) Engine.Contact(line, go);
         }
     }
 
-    static readonly HashSet<UI_Popup_Base> shownPopups = new HashSet<UI_Popup_Base>();
+    // The beam covers its line's width (times its x scale) along the end target's distance (times
+    // its y scale), from where it stands in the direction it is turned (z 0 points down).
+    static bool OnBeam(Player_Beam beam, Vector3 p)
+    {
+        Transform t = beam.transform;
+        float a = t.localEulerAngles.z * Mathf.Deg2Rad, dx = p.x - t.position.x, dy = p.y - t.position.y;
+        float along = dx * Mathf.Sin(a) - dy * Mathf.Cos(a), across = dx * Mathf.Cos(a) + dy * Mathf.Sin(a);
+        return along >= 0 && along <= -beam.m_BeamEndTargetObject.localPosition.y * t.localScale.y
+            && Math.Abs(across) <= beam.m_LineBeam.startWidth * t.localScale.x / 2;
+    }
 
-    // Prints each popup that opens or closes: a popup shows while its root is active.
+    // The screens that a player sees come and go, besides the popups.
+    static readonly HashSet<string> Screens = new HashSet<string> { "InGame_Pause_Popup", "GameOver_Time", "InGame_Result", "MiniGame", "Clear", "Tuto_Beam", "Tuto_Item" };
+    static readonly HashSet<GameObject> shown = new HashSet<GameObject>();
+
+    // Prints each popup (the root of a UI_Popup_Base, with its texts) and screen that opens or closes.
     public static void WatchPopups()
     {
         foreach (var go in Engine.Objects)
         {
-            var popup = go.GetComponent<UI_Popup_Base>();
-            if (popup == null) continue;
-            bool shown = go.activeInHierarchy;
-            if (shown && shownPopups.Add(popup)) Engine.Print("popup " + go.transform.parent.name + ": shown");
-            else if (!shown && shownPopups.Remove(popup)) Engine.Print("popup " + go.transform.parent.name + ": hidden");
+            GameObject screen = go.GetComponent<UI_Popup_Base>() != null ? go.transform.parent.gameObject : Screens.Contains(go.name) ? go : null;
+            if (screen == null) continue;
+            if (screen.activeInHierarchy && shown.Add(screen)) Engine.Print("popup " + screen.name + ": shown" + Texts(screen.transform));
+            else if (!screen.activeInHierarchy && shown.Remove(screen)) Engine.Print("popup " + screen.name + ": hidden");
         }
-        shownPopups.RemoveWhere(p => p == null);
+        shown.RemoveWhere(go => go == null);
+    }
+
+    // The texts of the active labels under t.
+    static string Texts(Transform t)
+    {
+        var s = new StringBuilder();
+        var label = t.gameObject.GetComponent<UILabel>();
+        if (label != null && label.text != "") s.Append(" \"" + label.text.Replace("\n", "\\n") + "\"");
+        for (int i = 0; i < t.childCount; i++)
+            if (t.GetChild(i).gameObject.activeSelf) s.Append(Texts(t.GetChild(i)));
+        return s.ToString();
     }
 
     static GameObject Find(string name)
@@ -139,6 +166,8 @@ static class Program
         if (label != null) s.Append(" text=\"" + label.text.Replace("\n", "\\n") + "\"");
         var ui = go.GetComponent<UI2DSprite>();
         if (ui != null) s.Append(" sprite=" + (ui.sprite2D != null ? ui.sprite2D.name : "none") + (ui.fillAmount < 1 ? " fill=" + ui.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) : ""));
+        var line = go.GetComponent<LineRenderer>();
+        if (line != null) s.Append(" line to " + line.GetPosition(line.positionCount - 1));
         var sr = go.GetComponent<SpriteRenderer>();
         if (sr != null && sr.sprite != null) s.Append(" sprite=" + sr.sprite.name);
         if (t.childCount > 0) s.Append(" children=" + t.childCount);

@@ -251,6 +251,8 @@ public class InGame_Result : MonoBehaviour
         }
 
         _isCheck = GameCenterManager.GetInstance().Get_isBall_Clover(InGame_Manager.Shared.m_CurLuckyCoin);
+        // The round's coins are added to the saved total once, not again on each call back.
+        InGame_Manager.Shared.m_CurLuckyCoin = 0;
         if (_isCheck == true)
         {
             GameObject _AchivementsRewardPopup = (GameObject)Instantiate(m_AchivementsRewardPopup);
@@ -293,6 +295,7 @@ public class InGame_Result : MonoBehaviour
         }
 
         _isCheck = GameCenterManager.GetInstance().Get_isDevice_PiratesCap(InGame_Manager.Shared.m_UseBallCount);
+        InGame_Manager.Shared.m_UseBallCount = 0;
         if (_isCheck == true)
         {
             GameObject _AchivementsRewardPopup = (GameObject)Instantiate(m_AchivementsRewardPopup);

@@ -44,6 +44,7 @@ namespace UnityEngine
         }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int index, Vector3 position) => points[index] = position;
+        public Vector3 GetPosition(int index) => points[index];
     }
 
     public class TrailRenderer : Renderer

@@ -92,11 +92,13 @@ static partial class Scenes
         feverBuy.m_Beam = Make.Sprite2D("FeverBuy_Beam", feverBuyGo);
         feverBuy.m_BeamIconList = IGSprites("Icon", "Beam", "Beam_2", "Beam_3", "Beam_4", "Beam_5", "Beam_6");
 
-        // ---- item frame: its default (hidden) state has scale 0, which lets the game end ----
+        // ---- item frame: its default (hidden) state has scale 0, which lets the game end; the
+        // show clip ends at full size (an item held holds off the game over), the hide clip at 0 ----
         var itemGo = Make.Obj("InGame_ItemFrame", ui);
         itemGo.transform.localScale = new Vector3(0f, 0f, 1f);
         var item = Make.Add<InGame_ItemFrame>(itemGo);
-        item.m_Animator = Make.Animator(itemGo);
+        item.m_Animator = Make.Animator(itemGo, ("_isShow", "Frame_Shown", 0.3f), ("_isHide", "Frame_Hidden", 0.3f));
+        Make.Add<InGame_FrameScale>(itemGo);
         item.m_ItemIcon = item.m_ItemShadowIcon = Make.Sprite2D("Item_Icon", itemGo);
         item.m_TutoItem = Make.Obj("Tuto_Item", itemGo, false);
         item.m_BananaSpriteList = IGBananaSprites();
@@ -277,16 +279,10 @@ static partial class Scenes
         res.m_Button_Infinite_Double = Make.Obj("Button_Infinite_Double", resGo);
         res.m_AchivementsRewardPopup = InGamePrefabs.AchievementsRewardPopup();
 
-        var loading = Make.Popup<UI_Popup_BuyLoding>("Popup_InAppBuyLoding", "Popup_InAppBuyLoding_Object", ui);
-        loading.m_Text = IGLabel("BuyLoding_Text", loading.gameObject);
-        loading.m_LodingIcon = loading.m_LodingShadow = Make.Obj("Loding_Icon", loading.gameObject).transform;
-        res.m_UI_Popup_BuyLoding = loading;
-        var failed = Make.Popup<UI_Popup_BuyFailed>("Popup_BuyFailed", "Popup_BuyFailed_Object", ui);
-        failed.m_Text = IGLabel("BuyFailed_Text", failed.gameObject);
-        res.m_UI_Popup_BuyFailed = failed;
+        (res.m_UI_Popup_BuyLoding, res.m_UI_Popup_BuyFailed) = Make.StorePopups(ui);
         res.m_DoubleCoinPopup = Make.Popup<UI_Popup_Base>("Popup_DoubleCoin", "Popup_DoubleCoin_Object", ui);
         res.m_ReviewPopup = Make.Popup<UI_Popup_Base>("Popup_Review", "Popup_Review_Object", ui);
-        Make.Add<InGame_PopupOpener>(res.m_Button_Infinite_Double).m_Popup = res.m_DoubleCoinPopup;
+        Make.Add<PopupButton>(res.m_Button_Infinite_Double).m_Popup = res.m_DoubleCoinPopup;
 
         Make.SceneChange(ui);
     }
@@ -370,11 +366,10 @@ static partial class Scenes
         void Off() { gameObject.SetActive(false); }
     }
 
-    // A button whose onClick opens a popup (NGUI wires Show_Popup of the popup in the inspector);
-    // the popup itself is inactive, so the host's press goes to this button instead.
-    sealed class InGame_PopupOpener : MonoBehaviour
+    // The item frame's show and hide clips: the scale they end at.
+    sealed class InGame_FrameScale : MonoBehaviour
     {
-        public UI_Popup_Base m_Popup;
-        void Show_Popup() { m_Popup.Show_Popup(); }
+        void Frame_Shown() { transform.localScale = Vector3.one; }
+        void Frame_Hidden() { transform.localScale = new Vector3(0f, 0f, 1f); }
     }
 }

@@ -126,6 +126,7 @@ static class InGamePrefabs
             end.localPosition = new Vector3(0, 0, 2);
             var line = Make.Child<LineRenderer>("Line", go);
             line.sharedMaterial = new Material();
+            line.startWidth = line.endWidth = 5f;
             var beam = go.AddComponent<Player_Beam>();
             beam.m_BeamEndTargetObject = end;
             beam.m_LineBeam = line;
