@@ -1,7 +1,6 @@
 // Stands in for Unity Ads 2.x/3.x (namespace UnityEngine.Advertisements), as AdsManager uses it.
-// No ad is ever ready here unless a test sets Advertisement.TestReady. Show answers through
-// ShowOptions.resultCallback on the next frame (after the ad "played"), as Unity Ads answers once
-// the ad closes: with TestResult when an ad was ready, with Failed when none was.
+// No ad is ever ready here. Show answers Failed through ShowOptions.resultCallback on the next
+// frame, as Unity Ads answers once the ad closes.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -10,16 +9,12 @@ namespace UnityEngine.Advertisements
 
     public class ShowOptions
     {
-        public Action<ShowResult> resultCallback { get; set; }
+        public Action<ShowResult> resultCallback;
     }
 
     public static class Advertisement
     {
-        // Tests only.
-        public static bool TestReady;
-        public static ShowResult TestResult = ShowResult.Finished;
-
-        public static bool IsReady() { return TestReady; }
+        public static bool IsReady() => false;
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
@@ -28,15 +23,7 @@ namespace UnityEngine.Advertisements
             if (callback == null) return;
             var go = new GameObject("UnityAdsCallback");
             Object.DontDestroyOnLoad(go);
-            var answer = go.AddComponent<AdAnswer>();
-            answer.callback = callback;
-            answer.result = TestReady ? TestResult : ShowResult.Failed;
-        }
-
-        internal static void Reset()
-        {
-            TestReady = false;
-            TestResult = ShowResult.Finished;
+            go.AddComponent<AdAnswer>().callback = callback;
         }
     }
 
@@ -44,14 +31,11 @@ namespace UnityEngine.Advertisements
     internal class AdAnswer : MonoBehaviour
     {
         internal Action<ShowResult> callback;
-        internal ShowResult result;
 
         void Update()
         {
-            Action<ShowResult> cb = callback;
-            callback = null;
             Destroy(gameObject);
-            if (cb != null) cb(result);
+            callback(ShowResult.Failed);
         }
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public UnityEngine.Audio.AudioMixerGroup outputAudioMixerGroup;
         bool playing, paused;
         double startedAt, pausedAt;
 
@@ -36,22 +35,17 @@ namespace UnityEngine
 
 namespace UnityEngine.Audio
 {
-    public sealed class AudioMixerGroup : Object
-    {
-        public AudioMixerGroup(string name) { objName = name; }
-    }
+    public sealed class AudioMixerGroup : Object { }
 
     public sealed class AudioMixer : Object
     {
         readonly Dictionary<string, float> values = new Dictionary<string, float>();
-        public AudioMixer() { objName = "AudioMixer"; }
 
-        public bool SetFloat(string name, float value)
+        public void SetFloat(string name, float value)
         {
-            if (values.TryGetValue(name, out var old) && old == value) return true;
+            if (values.TryGetValue(name, out var old) && old == value) return;
             values[name] = value;
             Engine.Print("mixer: " + name + " = " + value.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            return true;
         }
         public bool GetFloat(string name, out float value) => values.TryGetValue(name, out value);
     }

@@ -12,12 +12,11 @@ namespace UnityEngine
 {
     public class Object
     {
-        internal bool destroyed;
         internal string objName;
 
         public virtual string name { get => objName; set => objName = value; }
 
-        internal virtual bool IsDead => destroyed;
+        internal virtual bool IsDead => false;
         static bool Dead(Object o) => (object)o == null || o.IsDead;
 
         public static bool operator ==(Object a, Object b)
@@ -30,7 +29,6 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => !Dead(o);
         public override bool Equals(object other) => other == null ? IsDead : ReferenceEquals(this, other);
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
-        public override string ToString() => name;
 
         public static void Destroy(Object obj)
         {
@@ -43,7 +41,6 @@ namespace UnityEngine
             if (go != null) go.Root.keep = true;
         }
 
-        public static Object Instantiate(Object original) => Engine.Clone(original);
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
 
         public static Object FindObjectOfType(Type type)
@@ -54,13 +51,13 @@ namespace UnityEngine
                         if (!c.gone && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
 
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool self = true, prefab, keep;
+        internal bool self = true, prefab, keep, destroyed;
+        internal override bool IsDead => destroyed;
         readonly Transform tr;
 
         public GameObject() : this("New Game Object") { }
@@ -103,16 +100,13 @@ namespace UnityEngine
             return default;
         }
 
-        public void SendMessage(string methodName) => Send(methodName, false, null);
-        public void SendMessage(string methodName, object value) => Send(methodName, true, value);
-        void Send(string method, bool hasArg, object arg)
+        public void SendMessage(string methodName)
         {
             bool any = false;
             if (activeInHierarchy)
                 foreach (var c in components.ToArray())
-                    if (!c.gone && c is MonoBehaviour mb)
-                        any |= hasArg ? Engine.Call(mb, method, arg) || Engine.Call(mb, method) : Engine.Call(mb, method);
-            if (!any) Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
+                    if (!c.gone && c is MonoBehaviour mb) any |= Engine.Call(mb, methodName);
+            if (!any) Debug.LogError("SendMessage " + methodName + " has no receiver! (" + name + ")");
         }
 
         public static GameObject Find(string name)
@@ -126,13 +120,12 @@ namespace UnityEngine
     {
         internal GameObject go;
         internal bool gone, awoken, live, started;
-        internal override bool IsDead => destroyed || gone || go == null || go.destroyed;
+        internal override bool IsDead => gone || go == null || go.destroyed;
         internal virtual bool On => true;
 
         public GameObject gameObject => go;
         public Transform transform => go.transform;
         public override string name { get => go.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
         public T GetComponent<T>() => go.GetComponent<T>();
 
         // lifecycle hooks: MonoBehaviour turns them into script messages, engine components use them directly
@@ -158,14 +151,13 @@ namespace UnityEngine
         }
     }
 
-    public sealed class Coroutine
+    sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal string name;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal double until;
         internal int frame;
-        internal Coroutine waitFor;
         internal bool done;
     }
 
@@ -176,17 +168,14 @@ namespace UnityEngine
         internal override void DoDisable() => Engine.Call(this, "OnDisable");
         internal override void DoDestroy() => Engine.Call(this, "OnDestroy");
 
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine, null);
-        public Coroutine StartCoroutine(string methodName)
+        public void StartCoroutine(string methodName)
         {
             var m = Engine.FindMethod(GetType(), methodName, 0, typeof(MonoBehaviour));
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
-            {
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started! (" + GetType().Name + ")");
-                return null;
-            }
-            if (!go.activeInHierarchy) return Engine.StartRoutine(this, null, methodName);
-            return Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
+            else if (!go.activeInHierarchy)
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+            else Engine.StartRoutine(this, (IEnumerator)m.Invoke(this, null), methodName);
         }
         public void StopCoroutine(string methodName)
         {
@@ -277,8 +266,9 @@ namespace UnityEngine
         public static IEnumerable<GameObject> Objects => all.Where(go => !go.destroyed && !go.Root.prefab).ToArray();
         public static Action AfterFrame;
 
-        public static void Step(float dt = 1f / 60f)
+        public static void Step()
         {
+            const float dt = 1f / 60f;
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             now += Time.deltaTime;
@@ -294,7 +284,7 @@ namespace UnityEngine
                         Call(mb, "Update");
 
             foreach (var r in routines.ToArray())
-                if (!r.done && r.frame < frame && now + 1e-5 >= r.until && (r.waitFor == null || r.waitFor.done))
+                if (!r.done && r.frame < frame && now + 1e-5 >= r.until)
                     Resume(r);
             routines.RemoveAll(r => r.done);
 
@@ -334,10 +324,9 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            const float dt = 1f / 60f;
-            int n = Math.Max(1, (int)Math.Round(seconds / dt));
             if (seconds <= 0) return;
-            for (int i = 0; i < n; i++) Step(dt);
+            int n = Math.Max(1, (int)Math.Round(seconds / (1f / 60f)));
+            for (int i = 0; i < n; i++) Step();
         }
 
         public static void Reset()
@@ -349,13 +338,12 @@ namespace UnityEngine
             pendingScene = null; CurrentScene = null; building = 0;
             frame = 0; now = 0; realNow = 0; Time.time = 0; Time.deltaTime = 0; Time.timeScale = 1;
             Input.Clear();
-            Application.quitRequested = false; Application.lastURL = null; Application.systemLanguage = SystemLanguage.English;
-            UnityEngine.Advertisements.Advertisement.Reset();
+            Application.quitRequested = false; Application.lastURL = null;
             UnityEngine.Purchasing.UnityPurchasing.Reset();
             UnityEngine.Social.Reset();
         }
 
-        public static void Contact(GameObject a, GameObject b, bool stay = false)
+        public static void Contact(GameObject a, GameObject b)
         {
             if (a == null || b == null || !a.activeInHierarchy || !b.activeInHierarchy) return;
             var ca = a.GetComponent<Collider2D>();
@@ -364,15 +352,13 @@ namespace UnityEngine
             if (!ca.enabled || !cb.enabled) return;
             if (ca.isTrigger || cb.isTrigger)
             {
-                string m = stay ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                Broadcast(a, m, cb);
-                Broadcast(b, m, ca);
+                Broadcast(a, "OnTriggerEnter2D", cb);
+                Broadcast(b, "OnTriggerEnter2D", ca);
             }
             else
             {
-                string m = stay ? "OnCollisionStay2D" : "OnCollisionEnter2D";
-                Broadcast(a, m, new Collision2D(cb));
-                Broadcast(b, m, new Collision2D(ca));
+                Broadcast(a, "OnCollisionEnter2D", new Collision2D(cb));
+                Broadcast(b, "OnCollisionEnter2D", new Collision2D(ca));
             }
         }
 
@@ -433,9 +419,7 @@ namespace UnityEngine
                 var o = pendingDestroys[0];
                 pendingDestroys.RemoveAt(0);
                 if (o is GameObject go) Kill(go);
-                else if (o is Transform) Debug.LogError("Destroying the transform component of a GameObject is not allowed.");
-                else if (o is Component c) { if (!c.IsDead) { KillComponent(c); c.go.components.Remove(c); } }
-                else o.destroyed = true;
+                else if (o is Component c && !c.IsDead) { KillComponent(c); c.go.components.Remove(c); }
             }
         }
 
@@ -487,24 +471,16 @@ namespace UnityEngine
         }
 
         // ---- coroutines ----
-        internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e, string name)
+        internal static void StartRoutine(MonoBehaviour mb, IEnumerator e, string name)
         {
-            if (!mb.go.activeInHierarchy)
-            {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
-                return null;
-            }
-            if (e == null) return null;
             var r = new Coroutine { owner = mb, name = name };
             r.stack.Push(e);
             routines.Add(r);
             Resume(r);
-            return r;
         }
 
         static void Resume(Coroutine r)
         {
-            r.waitFor = null;
             while (true)
             {
                 var top = r.stack.Peek();
@@ -522,7 +498,6 @@ namespace UnityEngine
                 if (y is IEnumerator inner) { r.stack.Push(inner); continue; }
                 r.frame = frame;
                 r.until = y is WaitForSeconds w ? now + w.seconds : 0;
-                r.waitFor = y as Coroutine;
                 return;
             }
         }
@@ -558,17 +533,16 @@ namespace UnityEngine
             var m = FindMethod(target.GetType(), method, 1, typeof(MonoBehaviour));
             if (m == null) return false;
             var p = m.GetParameters()[0].ParameterType;
-            if (arg == null ? p.IsValueType : !p.IsInstanceOfType(arg)) return false;
+            if (!p.IsInstanceOfType(arg)) return false;
             Invoke(m, target, new[] { arg });
             return true;
         }
 
-        static void Invoke(MethodInfo m, object target, object[] args)
+        static void Invoke(MethodInfo m, MonoBehaviour target, object[] args)
         {
             try
             {
-                object r = m.Invoke(target, args);
-                if (r is IEnumerator e && target is MonoBehaviour mb && mb.go.activeInHierarchy) StartRoutine(mb, e, null);
+                if (m.Invoke(target, args) is IEnumerator e && target.go.activeInHierarchy) StartRoutine(target, e, null);
             }
             catch (TargetInvocationException ex) { LogException(ex.InnerException ?? ex); }
         }
@@ -582,8 +556,7 @@ namespace UnityEngine
         internal static Object Clone(Object original)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) return CloneAsset(original);
+            GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var pairs = new List<(Component, Component)>();
             GameObject root = CopyTree(src, null, map, pairs);
@@ -593,16 +566,6 @@ namespace UnityEngine
             root.objName = src.name + "(Clone)";
             if (!root.Quiet) Refresh(root, true);
             return (Object)map[original];
-        }
-
-        static Object CloneAsset(Object o)
-        {
-            var c = (Object)RuntimeHelpers.GetUninitializedObject(o.GetType());
-            for (var t = o.GetType(); t != null && t != typeof(object); t = t.BaseType)
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(c, f.GetValue(o));
-            c.objName = o.name + "(Clone)";
-            return c;
         }
 
         static GameObject CopyTree(GameObject g, Transform parent, Dictionary<object, object> map, List<(Component, Component)> pairs)

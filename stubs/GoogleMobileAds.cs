@@ -1,20 +1,16 @@
 // Stands in for the Google Mobile Ads (AdMob) Unity plug-in, namespace GoogleMobileAds.Api:
 // BannerView as AdsManager uses it (keeps loaded/shown state, prints a "banner: ..." line per call), AdRequest,
 // AdSize, and the empty types that the interface files under src/GoogleMobileAds name.
-using System;
-
 namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public static readonly AdSize SmartBanner = new AdSize(-1, 50);   // full width
+        public static readonly AdSize Banner = new AdSize(50);
+        public static readonly AdSize SmartBanner = new AdSize(50);
 
-        readonly int m_width;
-        readonly int m_height;
-        AdSize(int width, int height) { m_width = width; m_height = height; }
+        AdSize(int height) { Height = height; }
 
-        public int Height { get { return m_height; } }
+        public int Height { get; }
     }
 
     public class AdRequest
@@ -23,22 +19,16 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            public AdRequest Build() { return new AdRequest(); }
+            public AdRequest Build() => new AdRequest();
         }
     }
 
     public class BannerView
     {
-        readonly string m_adUnitId;
-        readonly AdSize m_adSize;
-        readonly int m_x, m_y;
         bool m_loaded;
         bool m_shown = true;   // a new banner shows itself once loaded
 
-        public BannerView(string adUnitId, AdSize adSize, int x, int y)
-        {
-            m_adUnitId = adUnitId; m_adSize = adSize; m_x = x; m_y = y;
-        }
+        public BannerView(string adUnitId, AdSize adSize, int x, int y) { }
 
         public void LoadAd(AdRequest request)
         {
@@ -61,6 +51,6 @@ namespace GoogleMobileAds.Api
 
     // Named by src/GoogleMobileAds/Common interfaces only.
     public enum AdPosition { }
-    public class AdFailedToLoadEventArgs : EventArgs { }
-    public class CustomNativeEventArgs : EventArgs { }
+    public class AdFailedToLoadEventArgs { }
+    public class CustomNativeEventArgs { }
 }

@@ -15,17 +15,13 @@ public class UILabel : MonoBehaviour
         {
             if (m_text == value) return;
             m_text = value;
-            if (gameObject != null && gameObject.activeInHierarchy)
+            if (gameObject.activeInHierarchy)
                 Engine.Print($"label {gameObject.name}: {m_text}");
         }
     }
 
-    public int spacingX;
-    public int spacingY;
+    public int spacingX, spacingY, width, height;
     public Vector2 effectDistance;
-    public int width;
-    public int height;
-    public Color color = Color.white;
 }
 
 public class UI2DSprite : MonoBehaviour
@@ -33,22 +29,18 @@ public class UI2DSprite : MonoBehaviour
     public Sprite sprite2D;
     public Color color = Color.white;
     public float fillAmount = 1f;
-    public int width;
-    public int height;
+    public int width, height;
 }
 
 public class UIPanel : MonoBehaviour
 {
-    float m_clipWidth;
-    float m_clipHeight;
-
     // The clip region's size, as the last SetRect left it.
-    public float width { get { return m_clipWidth; } }
-    public float height { get { return m_clipHeight; } }
+    public float width { get; private set; }
+    public float height { get; private set; }
 
     public void SetRect(float x, float y, float width, float height)
     {
-        m_clipWidth = width;
-        m_clipHeight = height;
+        this.width = width;
+        this.height = height;
     }
 }

@@ -2,22 +2,20 @@
 // the frame loop; there is no collision detection, the host reports contacts through Engine.Contact.
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force = 0, Impulse = 1 }
-    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1, Static = 2 }
+    public enum ForceMode2D { Impulse = 1 }
+    public enum RigidbodyType2D { Dynamic = 0, Kinematic = 1 }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float mass = 1f;
         public RigidbodyType2D bodyType = RigidbodyType2D.Dynamic;
         public bool simulated = true;
 
-        // Impulse: an instant change of momentum; Force: applied over one frame of scaled time.
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        // an impulse on a body of mass 1
+        public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            if (bodyType != RigidbodyType2D.Dynamic) return;
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1f : Time.deltaTime);
+            if (bodyType == RigidbodyType2D.Dynamic) velocity += force;
         }
     }
 
@@ -26,15 +24,9 @@ namespace UnityEngine
         public bool isTrigger;
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-    }
+    public class BoxCollider2D : Collider2D { }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-    }
+    public class CircleCollider2D : Collider2D { }
 
     public class PolygonCollider2D : Collider2D
     {
@@ -55,10 +47,10 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collision2D(Collider2D other) { collider = other; }
-        public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
+        readonly Collider2D other;
+        internal Collision2D(Collider2D other) { this.other = other; }
+        public GameObject gameObject => other.gameObject;
+        public Transform transform => other.transform;
     }
 
     public struct RaycastHit

@@ -35,9 +35,9 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
 
-        public static void Touch(Vector3 p) => queue.Enqueue((Kind.Touch, p, KeyCode.None));
-        public static void Drag(Vector3 p) => queue.Enqueue((Kind.Drag, p, KeyCode.None));
-        public static void Release(Vector3 p) => queue.Enqueue((Kind.Release, p, KeyCode.None));
+        public static void Touch(Vector3 p) => queue.Enqueue((Kind.Touch, p, default));
+        public static void Drag(Vector3 p) => queue.Enqueue((Kind.Drag, p, default));
+        public static void Release(Vector3 p) => queue.Enqueue((Kind.Release, p, default));
         public static void PressKey(KeyCode k) => queue.Enqueue((Kind.Key, default, k));
 
         internal static void BeginFrame()
@@ -60,7 +60,7 @@ namespace UnityEngine
     public static class Application
     {
         public static int targetFrameRate = -1;
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static bool quitRequested;
         public static string lastURL;
 
@@ -70,17 +70,15 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width => 720;
         public static int height => 1280;
         public static float dpi => 320f;
     }
 
-    // Log and LogWarning print only when the environment variable UNITY_LOG is set; errors always print.
+    // Log prints only when the environment variable UNITY_LOG is set; errors always print.
     public static class Debug
     {
         static readonly bool verbose = !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("UNITY_LOG"));
         public static void Log(object message) { if (verbose) Engine.Print("log: " + message); }
-        public static void LogWarning(object message) { if (verbose) Engine.Print("warning: " + message); }
         public static void LogError(object message) => Engine.Print("error: " + message);
     }
 
@@ -116,7 +114,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset(string text) { this.text = text; objName = "TextAsset"; }
+        public TextAsset(string text) { this.text = text; }
         public string text { get; }
     }
 }

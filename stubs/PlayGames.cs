@@ -10,68 +10,51 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
+    // The platform in use until another is activated, each with its own user. What a signed-out
+    // user asks is dropped (callback false), as the real services do.
+    public class Local
     {
-        bool authenticated { get; }
-        void Authenticate(Action<bool> callback);
-        void Authenticate(Action<bool, string> callback);
-    }
-
-    public interface ISocialPlatform
-    {
-        ILocalUser localUser { get; }
-        void ReportScore(long score, string board, Action<bool> callback);
-        void ShowLeaderboardUI();
-        void ShowAchievementsUI();
-    }
-
-    // The platform in use until another is activated. What a signed-out user asks is dropped
-    // (callback false), as the real services do.
-    public class Local : ISocialPlatform
-    {
-        readonly LocalUser m_user = new LocalUser();
-        public ILocalUser localUser { get { return m_user; } }
+        public LocalUser localUser { get; } = new LocalUser();
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            bool ok = m_user.authenticated;
+            bool ok = localUser.authenticated;
             if (ok) Social.Record($"social: score {score} to {board}");
-            if (callback != null) callback(ok);
+            callback?.Invoke(ok);
         }
 
         public void ShowLeaderboardUI()
         {
-            if (m_user.authenticated) Social.Record("social: leaderboard");
+            if (localUser.authenticated) Social.Record("social: leaderboard");
         }
 
         public void ShowAchievementsUI()
         {
-            if (m_user.authenticated) Social.Record("social: achievements");
+            if (localUser.authenticated) Social.Record("social: achievements");
+        }
+    }
+
+    public class LocalUser
+    {
+        public bool authenticated { get; private set; }
+
+        public void Authenticate(Action<bool> callback)
+        {
+            SignIn();
+            callback?.Invoke(true);
         }
 
-        class LocalUser : ILocalUser
+        public void Authenticate(Action<bool, string> callback)
         {
-            bool m_authenticated;
-            public bool authenticated { get { return m_authenticated; } }
+            SignIn();
+            callback?.Invoke(true, "");
+        }
 
-            public void Authenticate(Action<bool> callback)
-            {
-                SignIn();
-                if (callback != null) callback(true);
-            }
-
-            public void Authenticate(Action<bool, string> callback)
-            {
-                SignIn();
-                if (callback != null) callback(true, "");
-            }
-
-            void SignIn()
-            {
-                if (m_authenticated) return;
-                m_authenticated = true;
-                Social.Record("social: signed in");
-            }
+        void SignIn()
+        {
+            if (authenticated) return;
+            authenticated = true;
+            Social.Record("social: signed in");
         }
     }
 }
@@ -83,17 +66,13 @@ namespace UnityEngine
         // Tests: every line the social stand-ins recorded, in order.
         public static List<string> Reported = new List<string>();
 
-        static ISocialPlatform s_active;
-        public static ISocialPlatform Active
-        {
-            get { return s_active ?? (s_active = new Local()); }
-            set { s_active = value; }
-        }
+        static Local s_active;
+        internal static Local Active { get => s_active ??= new Local(); set => s_active = value; }
 
-        public static ILocalUser localUser { get { return Active.localUser; } }
-        public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
-        public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
-        public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
+        public static LocalUser localUser => Active.localUser;
+        public static void ReportScore(long score, string board, Action<bool> callback) => Active.ReportScore(score, board, callback);
+        public static void ShowLeaderboardUI() => Active.ShowLeaderboardUI();
+        public static void ShowAchievementsUI() => Active.ShowAchievementsUI();
 
         internal static void Record(string line)
         {
@@ -118,34 +97,22 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : Local
     {
         static PlayGamesPlatform s_instance;
-        readonly PlayGamesClientConfiguration m_config;
 
         public static bool DebugLogEnabled;
 
-        PlayGamesPlatform(PlayGamesClientConfiguration config) { m_config = config; }
+        PlayGamesPlatform() { }
 
-        public static PlayGamesPlatform Instance
-        {
-            get { return s_instance ?? (s_instance = new PlayGamesPlatform(new PlayGamesClientConfiguration())); }
-        }
-
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration)
-        {
-            if (s_instance == null) s_instance = new PlayGamesPlatform(configuration);
-        }
+        public static PlayGamesPlatform Instance => s_instance ??= new PlayGamesPlatform();
+        public static void InitializeInstance(PlayGamesClientConfiguration configuration) => s_instance ??= new PlayGamesPlatform();
 
         // Makes Play Games the platform behind UnityEngine.Social.
-        public static PlayGamesPlatform Activate()
-        {
-            UnityEngine.Social.Active = Instance;
-            return Instance;
-        }
+        public static void Activate() => UnityEngine.Social.Active = Instance;
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
             bool ok = localUser.authenticated;
             if (ok) UnityEngine.Social.Record($"social: achievement {achievementID} {progress.ToString(CultureInfo.InvariantCulture)}");
-            if (callback != null) callback(ok);
+            callback?.Invoke(ok);
         }
 
         internal static void Forget() { s_instance = null; }
@@ -159,11 +126,11 @@ namespace GooglePlayGames.BasicApi
 {
     public class PlayGamesClientConfiguration
     {
-        internal PlayGamesClientConfiguration() { }
+        PlayGamesClientConfiguration() { }
 
         public class Builder
         {
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
+            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
         }
     }
 

@@ -1,8 +1,7 @@
 // Stands in for Unity IAP (namespace UnityEngine.Purchasing): the old listener API IAPManager uses.
 // The store here never takes money: Initialize answers OnInitialized at once with the builder's
-// products, InitiatePurchase answers OnPurchaseFailed (PaymentDeclined). Only a test's own call,
-// UnityPurchasing.TestDeliver(productId), makes the store deliver a purchase via ProcessPurchase.
-using System;
+// products, InitiatePurchase answers OnPurchaseFailed (PaymentDeclined), so no purchase is ever
+// delivered and nothing is ever pending.
 using System.Collections.Generic;
 
 namespace UnityEngine.Purchasing
@@ -28,22 +27,19 @@ namespace UnityEngine.Purchasing
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
-        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e);
         void OnPurchaseFailed(Product product, PurchaseFailureReason reason);
     }
 
     public class ProductDefinition
     {
         public readonly string id;
-        public readonly ProductType type;
-        internal ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+        internal ProductDefinition(string id) { this.id = id; }
     }
 
     public class Product
     {
         public readonly ProductDefinition definition;
-        public bool availableToPurchase { get { return true; } }
+        public bool availableToPurchase => true;
         internal Product(ProductDefinition definition) { this.definition = definition; }
     }
 
@@ -54,37 +50,31 @@ namespace UnityEngine.Purchasing
         {
             foreach (var d in definitions) m_products.Add(new Product(d));
         }
-        public Product WithID(string id)
-        {
-            return m_products.Find(p => p.definition.id == id);
-        }
+        public Product WithID(string id) => m_products.Find(p => p.definition.id == id);
     }
 
+    // Named by IAPManager.ProcessPurchase, which this store never calls.
     public class PurchaseEventArgs
     {
-        public readonly Product purchasedProduct;
-        internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
+        public Product purchasedProduct { get; }
     }
 
     public class StandardPurchasingModule
     {
         static readonly StandardPurchasingModule s_instance = new StandardPurchasingModule();
         StandardPurchasingModule() { }
-        public static StandardPurchasingModule Instance() { return s_instance; }
+        public static StandardPurchasingModule Instance() => s_instance;
     }
 
     public class ConfigurationBuilder
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
         ConfigurationBuilder() { }
-        public static ConfigurationBuilder Instance(StandardPurchasingModule module)
-        {
-            return new ConfigurationBuilder();
-        }
+        public static ConfigurationBuilder Instance(StandardPurchasingModule module) => new ConfigurationBuilder();
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
             products.RemoveAll(p => p.id == id);
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
@@ -101,20 +91,6 @@ namespace UnityEngine.Purchasing
             listener.OnInitialized(s_controller, s_controller);
         }
 
-        // Tests only: the store reports a paid purchase of productId to the listener.
-        public static void TestDeliver(string productId)
-        {
-            if (s_listener == null)
-                throw new InvalidOperationException("UnityPurchasing.TestDeliver: the store was not initialised");
-            Product product = s_controller.products.WithID(productId);
-            if (product == null)
-                throw new ArgumentException("UnityPurchasing.TestDeliver: no product " + productId);
-            Engine.Print($"store: deliver {productId}");
-            s_controller.pending.Add(productId);
-            if (s_listener.ProcessPurchase(new PurchaseEventArgs(product)) == PurchaseProcessingResult.Complete)
-                s_controller.pending.Remove(productId);
-        }
-
         internal static void Reset()
         {
             s_listener = null;
@@ -123,11 +99,9 @@ namespace UnityEngine.Purchasing
 
         class StoreController : IStoreController, IExtensionProvider
         {
-            readonly ProductCollection m_products;
-            internal readonly HashSet<string> pending = new HashSet<string>();
-            internal StoreController(ProductCollection products) { m_products = products; }
+            internal StoreController(ProductCollection products) { this.products = products; }
 
-            public ProductCollection products { get { return m_products; } }
+            public ProductCollection products { get; }
 
             // The purchase sheet opens and the player does not pay.
             public void InitiatePurchase(Product product)
@@ -137,10 +111,7 @@ namespace UnityEngine.Purchasing
                     s_listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
             }
 
-            public void ConfirmPendingPurchase(Product product)
-            {
-                if (product != null) pending.Remove(product.definition.id);
-            }
+            public void ConfirmPendingPurchase(Product product) { }
         }
     }
 }

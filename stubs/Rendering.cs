@@ -6,35 +6,28 @@ namespace UnityEngine
 {
     public sealed class Sprite : Object
     {
-        public Sprite(string name) : this(name, new Rect(0, 0, 0, 0)) { }
         public Sprite(string name, Rect textureRect) { objName = name; this.textureRect = textureRect; }
         public Rect textureRect { get; }
     }
 
     public sealed class Material : Object
     {
-        public Material() { objName = "Material"; }
-        public Vector2 mainTextureScale = Vector2.one;
+        public Vector2 mainTextureScale = new Vector2(1, 1);
         public Vector2 mainTextureOffset;
     }
 
-    public class Renderer : Component
-    {
-        public bool enabled = true;
-        public string sortingLayerName = "Default";
-        public int sortingOrder;
-        public Material sharedMaterial;
-    }
-
-    public class SpriteRenderer : Renderer
+    public class SpriteRenderer : Component
     {
         public Sprite sprite;
         public Color color = Color.white;
+        public string sortingLayerName = "Default";
+        public int sortingOrder;
     }
 
-    public class LineRenderer : Renderer
+    public class LineRenderer : Component
     {
         Vector3[] points = new Vector3[0];
+        public Material sharedMaterial;
         public Color startColor = Color.white, endColor = Color.white;
         public float startWidth = 1f, endWidth = 1f;
         public int positionCount
@@ -47,24 +40,17 @@ namespace UnityEngine
         public Vector3 GetPosition(int index) => points[index];
     }
 
-    public class TrailRenderer : Renderer
+    public class TrailRenderer : Component
     {
         public float time = 5f;
         public Color startColor = Color.white, endColor = Color.white;
-    }
-
-    public struct MinMaxGradient
-    {
-        public Color color;
-        public MinMaxGradient(Color color) { this.color = color; }
-        public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
     }
 
     // Plays for duration seconds of scaled time (for ever when looping); plays on enable like playOnAwake.
     public class ParticleSystem : Component
     {
         bool looping = true, playing;
-        MinMaxGradient startColor = new MinMaxGradient(Color.white);
+        Color startColor = Color.white;
         float duration = 5f;
         double startedAt;
 
@@ -74,7 +60,7 @@ namespace UnityEngine
             readonly ParticleSystem ps;
             internal MainModule(ParticleSystem ps) { this.ps = ps; }
             public bool loop { get => ps.looping; set => ps.looping = value; }
-            public MinMaxGradient startColor { get => ps.startColor; set => ps.startColor = value; }
+            public Color startColor { get => ps.startColor; set => ps.startColor = value; }
             public float duration { get => ps.duration; set => ps.duration = value; }
         }
 

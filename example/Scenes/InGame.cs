@@ -38,6 +38,7 @@ static partial class Scenes
 
         // ---- background and fever visuals ----
         manager.m_BG_Effect = Make.Obj("BG_Effect");
+        Make.Add<BG_Ani>(manager.m_BG_Effect).m_BG = Make.Add<SpriteRenderer>(manager.m_BG_Effect);
         manager.m_FeverBG = Make.Obj("Fever_BG", null, false);
         manager.m_FeverEffect = Make.Obj("Fever_Effect", null, false);
         Make.Add<ParticleSystem>(manager.m_FeverEffect);

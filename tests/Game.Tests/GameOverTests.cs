@@ -6,20 +6,6 @@ using Xunit;
 // the host on example/'s InGame scene.
 public class GameOverTests
 {
-    static void StartRound(params (string, string)[] saves)
-    {
-        Play.Start(saves);
-        Play.Do("press Title_Manager Play");
-        Engine.Run(1f);
-        Assert.Equal("Scene_InGame", Engine.CurrentScene);
-    }
-
-    static void Shoot()
-    {
-        Play.Do("touch 0 -3");
-        Play.Do("release 0 -3");
-    }
-
     // Shoots every ball, each dropped into the kill zone and back in the pool before the next.
     static void ShootAll()
     {
@@ -27,16 +13,11 @@ public class GameOverTests
         {
             Engine.Run(0.1f);
             if (!InGame_Gage.Shared.Get_Ready()) continue;
-            Shoot();
+            Play.Shoot();
             Play.Do("hit Ball_Normal(Clone) Die");
             Engine.Run(0.6f);
         }
     }
-
-    static string TopBlock() => Engine.Objects.Where(go => go.activeInHierarchy && go.tag == "Block_Normal")
-        .OrderByDescending(go => go.transform.position.y).First().name;
-
-    static void BlockReachesDeathLine() => Play.Do("hit Block_Die " + TopBlock());
 
     // The host's lucky-coin roll (5% every 5 s) made to come up: the coin appears as
     // LuckyCoinLoop makes it, and the waiting ball touches it.
@@ -48,58 +29,56 @@ public class GameOverTests
         Engine.Run(1.2f);
     }
 
-    static bool Shown(string name) => GameObject.Find(name) != null;
-
     [Fact]
     public void FeverBoughtWithGemsBringsTheChosenBeamForTenSeconds()
     {
-        StartRound(("MyGem", "200"), ("Select_Beam", "1202"));
-        Shoot();
-        for (int i = 0; i < 10 && InGame_GetScore.Shared.Get_CurScore() == 0; i++) Play.Do("hit Ball_Normal(Clone) " + TopBlock());
+        Play.InGame(("MyGem", "200"), ("Select_Beam", "1202"));
+        Play.Shoot();
+        for (int i = 0; i < 10 && InGame_GetScore.Shared.Get_CurScore() == 0; i++) Play.Do("hit Ball_Normal(Clone) " + Play.Blocks()[0].name);
         Assert.True(InGame_GetFeverGage.Shared.m_GageIn.fillAmount > 0);   // a broken block fills it
         Play.Do("press FeverBuyButton Set_Fever");
         Assert.Equal("50", Play.Data("MyGem"));
         Assert.True(Play.Printed("sound: eSE_Fever") && Play.Printed("sound: FeverBGM"));
-        Assert.True(Shown("Beam_3(Clone)") && Shown("Tuto_Beam"));
+        Assert.True(Play.Shown("Beam_3(Clone)") && Play.Shown("Tuto_Beam"));
         Assert.Equal("1", Play.Data("BeamCount"));
-        Assert.False(Shown("FeverBuyButton"));
+        Assert.False(Play.Shown("FeverBuyButton"));
 
         Engine.Run(3f);
         Assert.True(InGame_GetScore.Shared.Get_CurScore() > 0);     // the beam broke blocks
         Engine.Run(9f);
         Assert.False(InGame_Manager.Shared.Get_FeverMode());
         Assert.False(InGame_Manager.Shared.m_isGameOver);
-        Assert.False(Shown("Beam_3(Clone)"));
+        Assert.False(Play.Shown("Beam_3(Clone)"));
         Play.Lines.Clear();
-        Shoot();
+        Play.Shoot();
         Assert.True(Play.Printed("sound: eSE_BallShoot"));
     }
 
     [Fact]
     public void PausePopupStopsPlayAndLeadsOn()
     {
-        StartRound();
+        Play.InGame();
         Play.Do("press InGame_Manager Show_PausePopup");
-        Assert.True(Shown("InGame_Pause_Popup"));
+        Assert.True(Play.Shown("InGame_Pause_Popup"));
         Assert.Equal(0f, Time.timeScale);
         float y = BlockList_Controller.Shared.transform.position.y;
         Play.Lines.Clear();
-        Shoot();
+        Play.Shoot();
         Engine.Run(1f);
         Assert.Equal(y, BlockList_Controller.Shared.transform.position.y);
         Assert.False(Play.Printed("sound: eSE_BallShoot"));
 
         Play.Do("press InGame_Manager PausePopup_Continue");
-        Assert.False(Shown("InGame_Pause_Popup"));
-        Shoot();
+        Assert.False(Play.Shown("InGame_Pause_Popup"));
+        Play.Shoot();
         Assert.True(Play.Printed("sound: eSE_BallShoot"));
 
         Play.Do("back");
-        Assert.True(Shown("InGame_Pause_Popup"));
+        Assert.True(Play.Shown("InGame_Pause_Popup"));
         Play.Do("back");
-        Assert.False(Shown("InGame_Pause_Popup"));
+        Assert.False(Play.Shown("InGame_Pause_Popup"));
         Play.Do("pause");
-        Assert.True(Shown("InGame_Pause_Popup"));
+        Assert.True(Play.Shown("InGame_Pause_Popup"));
 
         Play.Do("press InGame_Manager Set_Shop");
         Engine.Run(1.5f);
@@ -110,57 +89,57 @@ public class GameOverTests
     [Fact]
     public void OutOfBallsTheVideoContinuesThenTheDeathLineEndsTheGame()
     {
-        StartRound(("UpGrade_GageSpeed", "10"));
+        Play.InGame(("UpGrade_GageSpeed", "10"));
         ShootAll();
         Engine.Run(2.5f);
-        Assert.True(Shown("GameOver_Time"));
+        Assert.True(Play.Shown("GameOver_Time"));
 
         Play.Do("press GameOver_Time Show_Video");   // no ad is ready: AdsManager pays at once
-        Assert.False(Shown("GameOver_Time"));
+        Assert.False(Play.Shown("GameOver_Time"));
         Engine.Run(1.5f);
         Assert.Equal(10, InGame_Gage.Shared.Get_BallCount());
         Play.Lines.Clear();
-        Shoot();
+        Play.Shoot();
         Assert.True(Play.Printed("sound: eSE_BallShoot"));
 
-        BlockReachesDeathLine();
+        Play.BlockReachesDeathLine();
         Assert.True(Play.Printed("sound: eSE_GameEndEffect"));
         Assert.True(InGame_Manager.Shared.m_isGameOver);
         Assert.Equal("_isHide", InGame_Manager.Shared.m_TopMenuAni.lastTrigger);
-        Assert.False(Shown("Device") || Shown("Block_Die"));
+        Assert.False(Play.Shown("Device") || Play.Shown("Block_Die"));
         Engine.Run(3.5f);
-        Assert.False(Shown("InGame_Result"));
+        Assert.False(Play.Shown("InGame_Result"));
         Engine.Run(1f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
     }
 
     [Fact]
     public void BonusRoundGivesABallACoinAndPaysItsTargets()
     {
-        StartRound();
+        Play.InGame();
         CatchLuckyCoin();
         CatchLuckyCoin();
         Assert.Equal(2, InGame_Manager.Shared.m_CurLuckyCoin);
-        BlockReachesDeathLine();
+        Play.BlockReachesDeathLine();
         Engine.Run(4.5f);
-        Assert.True(Shown("MiniGame"));
+        Assert.True(Play.Shown("MiniGame"));
         Assert.Equal(2, InGame_Gage.Shared.Get_BallCount());
 
         Play.Lines.Clear();
-        Shoot();
+        Play.Shoot();
         Play.Do("hit Ball_Normal(Clone) Gem_2");
         Assert.True(Play.Printed("sound: eSE_GetMiniGameReward"));
         Engine.Run(1.5f);
         Assert.Equal(20, InGame_GetGem.Shared.Get_CurGem());   // 10 gems of kind 2
 
-        Shoot();
+        Play.Shoot();
         Play.Do("hit Ball_Normal(Clone) Video");
-        Assert.True(Shown("InGame_Pause_Popup"));
+        Assert.True(Play.Shown("InGame_Pause_Popup"));
         Assert.Equal(0f, Time.timeScale);
         Play.Do("press InGame_Manager PausePopup_Continue");
 
         Engine.Run(3f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
         Assert.True(Play.Printed("label Result_Gem: 20"));
         Assert.Equal("20", Play.Data("MyGem"));
     }
@@ -168,19 +147,19 @@ public class GameOverTests
     [Fact]
     public void ResultBanksTheRoundAndOffersDoublingRankingAndRating()
     {
-        StartRound(("MyGem", "200"), ("BestScore", "1"), ("UpGrade_Gem_Appear", "10"));
+        Play.InGame(("MyGem", "200"), ("BestScore", "1"), ("UpGrade_Gem_Appear", "10"));
         Play.Do("press FeverBuyButton Set_Fever");
         Engine.Run(12f);
-        BlockReachesDeathLine();
+        Play.BlockReachesDeathLine();
         Engine.Run(4.5f);
-        for (int i = 0; i < 20 && Shown("MiniGame"); i++)   // a lucky coin the beam took
+        for (int i = 0; i < 20 && Play.Shown("MiniGame"); i++)   // a lucky coin the beam took
         {
-            Shoot();
+            Play.Shoot();
             Play.Do("hit Ball_Normal(Clone) Die");
             Engine.Run(0.5f);
         }
         Engine.Run(2.5f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
         int score = InGame_GetScore.Shared.Get_CurScore(), gems = InGame_GetGem.Shared.Get_CurGem();
         Assert.True(score > 1 && gems > 0);
         Assert.True(Play.Printed("label Result_BestScore: BEST " + score));
@@ -196,7 +175,7 @@ public class GameOverTests
         Play.Do("press InGame_Result Set_Video_Double");
         Assert.True(Play.Printed("label Result_Gem: " + 2 * gems));
         Assert.Equal((50 + 2 * gems).ToString(), Play.Data("MyGem"));
-        Assert.False(Shown("Button_Double") || Shown("Button_Infinite_Double"));
+        Assert.False(Play.Shown("Button_Double") || Play.Shown("Button_Infinite_Double"));
 
         Play.Do("press InGame_Result Show_Ranking");
         Assert.True(Play.Printed("social: leaderboard"));
@@ -209,13 +188,13 @@ public class GameOverTests
     [Fact]
     public void FeverCannotBeBoughtWithFewerThan150Gems()
     {
-        StartRound(("MyGem", "149"));
-        Assert.False(Shown("FeverBuyButton"));
+        Play.InGame(("MyGem", "149"));
+        Assert.False(Play.Shown("FeverBuyButton"));
         Play.Do("press FeverBuyButton Set_Fever");
         Assert.False(InGame_Manager.Shared.Get_FeverMode());
         Assert.Equal("149", Play.Data("MyGem"));
 
-        StartRound(("MyGem", "150"));
+        Play.InGame(("MyGem", "150"));
         Play.Do("press FeverBuyButton Set_Fever");
         Assert.True(InGame_Manager.Shared.Get_FeverMode());
         Assert.Equal("0", Play.Data("MyGem"));
@@ -224,25 +203,25 @@ public class GameOverTests
     [Fact]
     public void OutOfBallsNeedsTwoChecksInARowAndTheCountdownRunsOut()
     {
-        StartRound(("UpGrade_GageSpeed", "10"));
+        Play.InGame(("UpGrade_GageSpeed", "10"));
         ShootAll();
         float pooled = Time.time - 0.1f;   // the last ball went back to the pool 0.1 s ago
-        while (!Shown("GameOver_Time")) Engine.Step();
+        while (!Play.Shown("GameOver_Time")) Engine.Step();
         Assert.InRange(Time.time - pooled, 1f, 2.05f);   // one check would come within a second
 
         Engine.Run(2f);
         Assert.False(InGame_Manager.Shared.m_isGameOver);
         Engine.Run(3f);
         Assert.True(InGame_Manager.Shared.m_isGameOver);
-        Assert.False(Shown("GameOver_Time"));
+        Assert.False(Play.Shown("GameOver_Time"));
         Engine.Run(4f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
     }
 
     [Fact]
     public void TheGameContinuesOnlyOnce()
     {
-        StartRound(("UpGrade_GageSpeed", "10"));
+        Play.InGame(("UpGrade_GageSpeed", "10"));
         ShootAll();
         Engine.Run(2.5f);
         Play.Do("press GameOver_Time Show_Video");
@@ -251,7 +230,7 @@ public class GameOverTests
         Play.Lines.Clear();
         for (int i = 0; i < 200 && !InGame_Manager.Shared.m_isGameOver; i++)
         {
-            Assert.False(Shown("GameOver_Time"));
+            Assert.False(Play.Shown("GameOver_Time"));
             Engine.Step();
         }
         Assert.True(Play.Printed("sound: eSE_GameEndEffect"));
@@ -261,17 +240,17 @@ public class GameOverTests
     public void RewardPopupsComeInOrderOnlyOnFirstUnlock()
     {
         // 49 coins and 999 balls so far; the Dog marble is already unlocked
-        StartRound(("LuckyCoinCount", "49"), ("UseBallCount", "999"), ("Marble_27_Buy", "True"));
+        Play.InGame(("LuckyCoinCount", "49"), ("UseBallCount", "999"), ("Marble_27_Buy", "True"));
         CatchLuckyCoin();
-        Shoot();
+        Play.Shoot();
         InGame_GetScore.Shared.Get_Score(3000);   // what the round's broken blocks add up to
-        BlockReachesDeathLine();
+        Play.BlockReachesDeathLine();
         Engine.Run(4.5f);
-        Shoot();
+        Play.Shoot();
         Play.Do("hit Ball_Normal(Clone) Video");   // the bonus round's one ball
         Play.Do("press InGame_Manager PausePopup_Continue");
         Engine.Run(3f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
         for (int i = 0; i < 6; i++) { Play.Do("back"); Engine.Run(0.5f); }   // the review popup, then each reward
 
         var names = Play.Lines.Where(l => l.StartsWith("label BallName: ")).Select(l => l.Substring(16)).ToArray();
@@ -286,23 +265,23 @@ public class GameOverTests
         Play.Do("press InGame_Manager Set_Replay");
         Engine.Run(1f);
         InGame_GetScore.Shared.Get_Score(3000);
-        BlockReachesDeathLine();
+        Play.BlockReachesDeathLine();
         Engine.Run(4.5f);
-        Assert.True(Shown("InGame_Result"));
+        Assert.True(Play.Shown("InGame_Result"));
         Assert.False(Play.Printed("label BallName: "));
     }
 
     [Fact]
     public void ReviewPromptAt1000Then2000Then3000()
     {
-        StartRound();
+        Play.InGame();
         foreach (var (score, prompt, starLink) in new[] {
             (999, false, null), (2500, true, "1"), (1999, false, "1"), (2000, true, "2"),
             (2999, false, "2"), (3000, true, "3"), (9000, false, "3") })
         {
             Play.Lines.Clear();
             InGame_GetScore.Shared.Get_Score(score);
-            BlockReachesDeathLine();
+            Play.BlockReachesDeathLine();
             Engine.Run(4.5f);
             Assert.Equal(prompt, Play.Printed("popup Popup_Review: shown"));
             Assert.Equal(starLink, Play.Data("StarLink"));

@@ -8,16 +8,10 @@ using Xunit;
 /// </summary>
 public class LanguageTests
 {
-    static string FreshPrefsPath()
+    // A LanguageManager on both word files, in a new engine world (its saved data as Play.NewWorld).
+    static LanguageManager NewManager(string prefsPath = null)
     {
-        return Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-    }
-
-    // A new engine world with the saved data read from the file at prefsPath.
-    static LanguageManager NewManager(string prefsPath)
-    {
-        Engine.Reset();
-        PlayerPrefs.FilePath = prefsPath;
+        Play.NewWorld(prefsPath);
         LanguageManager manager = new GameObject().AddComponent<LanguageManager>();
         manager.m_CountryList.Add(Words(SystemLanguage.English, "English.txt"));
         manager.m_CountryList.Add(Words(SystemLanguage.Korean, "Korean.txt"));
@@ -35,7 +29,7 @@ public class LanguageTests
     [Fact]
     public void GetWordFollowsSetLanguage()
     {
-        LanguageManager manager = NewManager(FreshPrefsPath());
+        LanguageManager manager = NewManager();
 
         manager.SetLanguage(SystemLanguage.English);
         Assert.Equal("Best Score", manager.GetWord("#BestScore"));
@@ -47,11 +41,10 @@ public class LanguageTests
     [Fact]
     public void ChoiceSurvivesSavedDataReadAgain()
     {
-        string path = FreshPrefsPath();
-        NewManager(path).SetLanguage(SystemLanguage.Korean);
+        NewManager().SetLanguage(SystemLanguage.Korean);
         PlayerPrefs.Save();
 
-        LanguageManager manager = NewManager(path);
+        LanguageManager manager = NewManager(PlayerPrefs.FilePath);
 
         Assert.Equal(SystemLanguage.Korean, manager.GetLanguage());
         Assert.Equal("최고 점수", manager.GetWord("#BestScore"));
@@ -60,7 +53,7 @@ public class LanguageTests
     [Fact]
     public void UnknownTagReturnsItself()
     {
-        LanguageManager manager = NewManager(FreshPrefsPath());
+        LanguageManager manager = NewManager();
 
         Assert.Equal("#NoSuchTag", manager.GetWord("#NoSuchTag"));
     }

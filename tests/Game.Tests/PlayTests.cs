@@ -8,28 +8,9 @@ public class PlayTests
 {
     const string Ball = "Ball_Normal(Clone)";
 
-    static void InGame(params (string, string)[] saves)
-    {
-        Play.Start(saves);
-        Play.Do("press Title_Manager Play");
-        Engine.Run(2);
-    }
-
     static void Until(System.Func<bool> done, float seconds)
     {
         for (float t = Time.time + seconds; !done() && Time.time < t;) Engine.Step();
-    }
-
-    static Block[] Blocks() => Engine.Objects.Where(g => g.activeInHierarchy && g.tag == "Block_Normal")
-        .Select(g => g.GetComponent<Block>()).OrderByDescending(b => b.transform.position.y).ToArray();
-
-    // Aims from below the launcher (0, 2.2) and releases. Hits follow at once, while the shot ball
-    // is the first active one of its name.
-    static void Shoot(float x = 0f)
-    {
-        Play.Do("touch 0 -3");
-        Play.Do("drag " + x + " -3");
-        Play.Do("release " + x + " -3");
     }
 
     static void Hit(string ball, params Component[] targets)
@@ -41,7 +22,7 @@ public class PlayTests
     static void Break(params Block[] blocks)
     {
         Until(() => InGame_Gage.Shared.Get_Ready() && GameObject.Find(Ball) != null, 2f);
-        Shoot();
+        Play.Shoot();
         Hit(Ball, blocks);
         Play.Do("hit " + Ball + " Die");
         Engine.Run(0.6f);
@@ -64,11 +45,11 @@ public class PlayTests
     // Top row first, 9 hits a ball (with the collision upgrade), each ball back in the pool first.
     static void ClearBoard()
     {
-        for (Block[] left; (left = Blocks()).Length > 0;)
+        for (Block[] left; (left = Play.Blocks()).Length > 0;)
         {
             Engine.Run(0.5f);
             Until(InGame_Gage.Shared.Get_Ready, 1f);
-            Shoot();
+            Play.Shoot();
             Hit(Ball, left.Take(9).ToArray());
         }
     }
@@ -76,7 +57,7 @@ public class PlayTests
     [Fact] // 1
     public void SceneStartsWithTheSavedUpgradesMarbleLauncherGaugeAndFourRows()
     {
-        InGame(("Select_Marble", "5"), ("Select_Device", "2"), ("UpGrade_MaxCount", "2"), ("UpGrade_MaxCollision", "4"));
+        Play.InGame(("Select_Marble", "5"), ("Select_Device", "2"), ("UpGrade_MaxCount", "2"), ("UpGrade_MaxCollision", "4"));
         Assert.True(Play.Printed("label BallCount: 51")); // 40 + 3·2 + launcher 3 + marble 2
         Assert.True(Play.Printed("label Level: LEVEL 1") && !Play.Printed("eSE_LevelUP"));
         var pool = BallController.Shared.m_Player_BallList;
@@ -90,7 +71,7 @@ public class PlayTests
     [Fact] // 2
     public void AimFollowsTheDragAndReleaseShootsTheReadyBall()
     {
-        InGame();
+        Play.InGame();
         float a = Mathf.Atan2(1f, -5.2f);
         Play.Do("touch 0 -3");
         Play.Do("drag 1 -3");
@@ -110,15 +91,15 @@ public class PlayTests
     [Fact]
     public void ReleaseWithTheGaugeNotReadyShootsNothing()
     {
-        InGame(); // an item ball is loaded at once, while the slowed gauge still refills
+        Play.InGame(); // an item ball is loaded at once, while the slowed gauge still refills
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Banana),
               Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Object_BallSpeedDown, 1));
         Engine.Run(1.5f);
-        Shoot();
+        Play.Shoot();
         Play.Do("press InGame_ItemFrame Use_Item");
         Engine.Run(1.2f); // touch is back 1.1 s after the tap
         Play.Lines.Clear();
-        Shoot(1f);
+        Play.Shoot(1f);
         Assert.False(Play.Printed("eSE_BallShoot") || InGame_Gage.Shared.Get_Ready());
         Assert.True(GameObject.Find("Ball_Banana(Clone)").GetComponent<Player_Ball>().Get_isReady());
     }
@@ -126,11 +107,11 @@ public class PlayTests
     [Fact] // 3
     public void HitsBreakBlocksThatPayScoreFeverGemsAndBallsAndTheBallGoesBackToThePool()
     {
-        InGame();
+        Play.InGame();
         var gem = Place(eBlockType.eBlock_Normal, eBlockDetailType.eBlock_Normal, 0, "Gem_");
         var extra = Place(eBlockType.eBlock_Normal, eBlockDetailType.eBlock_Normal, 1, "Icon_Ball");
         var big = Place(eBlockType.eBlock_Normal_Big, eBlockDetailType.eBlock_Heart); // life 2 at level 1
-        Shoot();
+        Play.Shoot();
         var ball = GameObject.Find(Ball);
         Hit(Ball, gem, extra, big);
         Assert.Equal("Num_1", big.m_LifeSprite.sprite.name);
@@ -145,7 +126,7 @@ public class PlayTests
         Assert.True(Play.Printed("label Gem: " + gem.m_GemSprite.sprite.name.Substring(4)));
         Assert.True(Play.Printed("label BallCount: 42"));
 
-        Shoot(1f);
+        Play.Shoot(1f);
         var body = GameObject.Find(Ball).GetComponent<Rigidbody2D>();
         var v = body.velocity;
         Play.Do("hit " + Ball + " Left_Wall");
@@ -159,7 +140,7 @@ public class PlayTests
     [Fact] // 4
     public void RowsRiseAndRecycleTheAllClearRaisesFourAndThe21stRowRaisesTheLevel()
     {
-        InGame(("UpGrade_MaxCollision", "10"), ("UpGrade_GageSpeed", "10"));
+        Play.InGame(("UpGrade_MaxCollision", "10"), ("UpGrade_GageSpeed", "10"));
         var field = BlockList_Controller.Shared;
         var manager = InGame_Manager.Shared;
         float y = field.transform.position.y;
@@ -171,7 +152,7 @@ public class PlayTests
         for (float t = Time.time + 20; GameObject.Find("Clear") == null && Time.time < t;)
         {
             ClearBoard(); // the next sweep finds nothing, unless a new row has come meanwhile
-            Until(() => GameObject.Find("Clear") != null || Blocks().Length > 0, 1f);
+            Until(() => GameObject.Find("Clear") != null || Play.Blocks().Length > 0, 1f);
         }
         int rows = manager.m_BlockCreateCount;
         Assert.True(field.m_IsAllBlockClear);
@@ -184,13 +165,13 @@ public class PlayTests
     [Fact] // 5
     public void AnItemFliesToTheFrameATapLoadsItsBallAndABombBallExplodesWhereItDies()
     {
-        InGame(("Select_Bomb", "1100"));
+        Play.InGame(("Select_Bomb", "1100"));
         var frame = InGame_ItemFrame.Shared;
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Bomb));
         Engine.Run(1.5f);
         Assert.Equal("Item_Bomb", frame.m_ItemIcon.sprite2D.name);
         Assert.False(frame.Get_GameOverCheck()); // shown: an item held holds off the game over
-        Shoot(); // the tap comes while the gauge refills
+        Play.Shoot(); // the tap comes while the gauge refills
         Play.Do("press InGame_ItemFrame Use_Item");
         Assert.True(Play.Printed("sound: eSE_UseBallItem"));
         Play.Do("hit " + Ball + " Die");
@@ -198,10 +179,10 @@ public class PlayTests
         var pig = GameObject.Find("Ball_Boom_Pig(Clone)");
         Assert.Same(pig, BallController.Shared.m_Player_BallList[0].gameObject);
         Play.Lines.Clear();
-        Shoot();
+        Play.Shoot();
         Assert.True(Play.Printed("label BallCount: 40")); // one ball was added for it, then shot
         var pos = pig.transform.position;
-        Hit("Ball_Boom_Pig(Clone)", Blocks()[0]);
+        Hit("Ball_Boom_Pig(Clone)", Play.Blocks()[0]);
         var blast = Bomb_Controller.Shared.m_BombList.Single(b => b.gameObject.activeSelf).transform;
         Assert.Equal(new Vector3(pos.x, pos.y, -2f), blast.position);
         Assert.Equal(new Vector3(9f, 9f, 1f), blast.localScale);
@@ -211,7 +192,7 @@ public class PlayTests
     [Fact]
     public void ATapOnTheItemFrameWithABallLoadedKeepsTheItem()
     {
-        InGame();
+        Play.InGame();
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Banana));
         Engine.Run(1.5f);
         Assert.Equal(eBallType.eBall_Normal, BallController.Shared.Get_Current_Ready_Ball());
@@ -223,16 +204,16 @@ public class PlayTests
     [Fact]
     public void ABananaSplitsOnItsFirstHitOnlyAndItemBallsAreDestroyedNotPooled()
     {
-        InGame(("Select_Banana", "1003"));
+        Play.InGame(("Select_Banana", "1003"));
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Chicken));
         Engine.Run(1.5f);
-        Shoot();
+        Play.Shoot();
         Play.Do("press InGame_ItemFrame Use_Item");
         Play.Do("hit " + Ball + " Die");
         Engine.Run(1.5f);
-        Shoot();
+        Play.Shoot();
         var chicken = GameObject.Find("Ball_Chicken(Clone)");
-        var blocks = Blocks();
+        var blocks = Play.Blocks();
         Hit("Ball_Chicken(Clone)", blocks[0]);
         var subs = Engine.Objects.Where(g => g.name.StartsWith("Ball_Chicken_Sub") && g.activeSelf).ToArray();
         Assert.Equal(3, subs.Length);
@@ -251,11 +232,11 @@ public class PlayTests
     [Fact] // 6
     public void BombBlocksBlastWhatTheyTouchInChains()
     {
-        InGame();
+        Play.InGame();
         var middle = Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Bomb);
         var big = Place(eBlockType.eBlock_Normal_Big, eBlockDetailType.eBlock_Bomb, 1);
-        var small = Blocks().First(b => b.m_BlockType == eBlockType.eBlock_Normal);
-        Shoot();
+        var small = Play.Blocks().First(b => b.m_BlockType == eBlockType.eBlock_Normal);
+        Play.Shoot();
         Hit(Ball, middle);
         var bombs = Bomb_Controller.Shared.m_BombList;
         Assert.Equal(new Vector3(5f, 5f, 1f), bombs[0].transform.localScale);
@@ -274,12 +255,12 @@ public class PlayTests
     [Fact] // 7
     public void BlackHoleBlockUpScreenDustBallSpeedAndReversedAim()
     {
-        InGame();
+        Play.InGame();
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Object_BlackHole));
         Assert.True(Play.Printed("sound: eSE_ShowBlackHole"));
         var hole = GameObject.Find("BlackHole(Clone)").transform;
         Until(InGame_Gage.Shared.Get_Ready, 2f);
-        Shoot();
+        Play.Shoot();
         var ball = GameObject.Find(Ball).transform;
         Play.Do("hit " + Ball + " BlackHole_Core");
         Assert.True(Play.Printed("sound: eSE_BlackHole"));
@@ -330,10 +311,10 @@ public class PlayTests
     [Fact] // 7
     public void LifeNineAndOnePowerBallAndLightning()
     {
-        InGame();
+        Play.InGame();
         var big = Place(eBlockType.eBlock_Normal_Big, eBlockDetailType.eBlock_Normal, 2);
-        var small = Blocks().First(b => b.m_BlockType == eBlockType.eBlock_Normal);
-        Shoot();
+        var small = Play.Blocks().First(b => b.m_BlockType == eBlockType.eBlock_Normal);
+        Play.Shoot();
         Hit(Ball, Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Object_BlockLife_9));
         Play.Do("hit Life_9_Effect(Clone) " + big.name); // the blocks it touches within 0.1 s
         Assert.Equal("Num_9", big.m_LifeSprite.sprite.name);
@@ -349,12 +330,12 @@ public class PlayTests
         Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Object_PowerBall));
         Assert.NotNull(GameObject.Find("Icon_PowerBall"));
         Until(InGame_Gage.Shared.Get_Ready, 2f); // the ball readied now is a power ball
-        Shoot();
+        Play.Shoot();
         var ball = GameObject.Find(Ball);
         Assert.True(ball.GetComponent<Collider2D>().isTrigger);
         int children = ball.transform.childCount;
         Assert.Equal("PowerBallLine(Clone)", ball.transform.GetChild(children - 1).name);
-        var blocks = Blocks().Take(6).ToArray();
+        var blocks = Play.Blocks().Take(6).ToArray();
         Hit(Ball, blocks);
         Assert.All(blocks, b => Assert.False(b.gameObject.activeSelf)); // at once, and the ball flies on
         Assert.NotEqual(-1000f, ball.transform.localPosition.y);
@@ -365,9 +346,9 @@ public class PlayTests
         InGame_Manager.Shared.m_Level = 11; // lightning pairs come in the rows filled at levels 11 to 15
         Until(() => GameObject.Find("Lightning_Host") != null, 6f);
         var bolt = GameObject.Find("Lightning(Clone)");
-        var end = Blocks().Last(b => b.Get_BlockDetailType() == eBlockDetailType.eBlock_Object_Lightning);
+        var end = Play.Blocks().Last(b => b.Get_BlockDetailType() == eBlockDetailType.eBlock_Object_Lightning);
         Until(InGame_Gage.Shared.Get_Ready, 2f);
-        Shoot();
+        Play.Shoot();
         ball = GameObject.Find(Ball);
         Play.Do("hit " + Ball + " Lightning_Host");
         Assert.Equal(-1000f, ball.transform.localPosition.y);
@@ -380,10 +361,10 @@ public class PlayTests
     [Fact] // 8
     public void ALuckyCoinAppearsAndAHitCollectsItOnce()
     {
-        InGame();
+        Play.InGame();
         Random.InitState(14); // the coin's 5% roll, made every 5 s of play, comes up the first time
         Until(() => GameObject.Find("LuckyCoin_Coin") != null, 4f);
-        Shoot();
+        Play.Shoot();
         Play.Do("hit " + Ball + " LuckyCoin_Coin");
         Play.Do("hit " + Ball + " LuckyCoin_Coin");
         Assert.Equal(1, InGame_Manager.Shared.m_CurLuckyCoin);

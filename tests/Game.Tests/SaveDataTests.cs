@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -8,18 +7,10 @@ using Xunit;
 /// </summary>
 public class SaveDataTests
 {
-    static string FreshPrefs()
-    {
-        Engine.Reset();
-        string path = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid().ToString("N"));
-        PlayerPrefs.FilePath = path;
-        return path;
-    }
-
     [Fact]
     public void SavedValueComesBackAfterPrefsAreReadAgain()
     {
-        string path = FreshPrefs();
+        string path = Play.NewWorld();
         DataManager.Shard.Save_Data("MyGem", "1234");
         PlayerPrefs.Save();
 
@@ -31,7 +22,7 @@ public class SaveDataTests
     [Fact]
     public void KeyNeverSavedLoadsAsNull()
     {
-        FreshPrefs();
+        Play.NewWorld();
 
         Assert.Null(DataManager.Shard.Load_Data("NeverSaved"));
     }
@@ -39,7 +30,7 @@ public class SaveDataTests
     [Fact]
     public void StoredKeyAndValueAreNotPlainText()
     {
-        string path = FreshPrefs();
+        string path = Play.NewWorld();
         DataManager.Shard.Save_Data("Select_Marble", "Plain_Value");
         PlayerPrefs.Save();
 

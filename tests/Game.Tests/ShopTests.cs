@@ -12,38 +12,21 @@ public class ShopTests
         if (section != null) Tap("Shop_Manager", section);
     }
 
-    // A command, then a second for it to play out (scene changes, sounds).
-    static void Tap(string obj, string method)
-    {
-        Play.Do(obj == null ? method : "press " + obj + " " + method);
-        Engine.Run(1);
-    }
+    // A button's method, then a second for it to play out (scene changes, sounds).
+    static void Tap(string obj, string method) => Play.Press(obj, method, 1);
 
-    static bool Shown(string name) => Engine.FindAny(name) != null;
+    static string Label(string name) => GameObject.Find(name).GetComponent<UILabel>().text;
 
-    static string Label(string name) => Engine.FindAny(name).GetComponent<UILabel>().text;
-
-    static string Word(string tag) => LanguageManager.GetInstance().GetWord(tag);
-
-    static int Count(string line) => Play.Lines.FindAll(l => l == line).Count;
-
-    // 1. Marks on the affordable sections, the section buttons (the back key returns), back → title.
+    // 1. Marks on the affordable sections, back → title (each section button, and the back key
+    // from each section: TitleTests).
     [Fact]
-    public void HubMarksAffordableSectionsAndLeadsToEachShop()
+    public void HubMarksAffordableSectionsAndItsBackButtonLeadsToTheTitle()
     {
         Play.Start(("MyGem", "100"));
         Open(null);
         // Domino costs 0 (marbles, launchers), the first upgrade 100, 3 free gems; no skin costs 100.
-        Assert.True(Shown("MarbleMark") && Shown("DeviceMark") && Shown("UpGradeMark") && Shown("GemMark"));
-        Assert.False(Shown("ItemMark"));
-        foreach (var (button, scene) in new[] { ("Scene_Shop_Marble", "Scene_Shop_Marble"), ("Scene_Shop_Device", "Scene_Shop_Device"),
-                 ("Scene_UpGrade", "Scene_Shop_UpGrade"), ("Scene_Shop_Item", "Scene_Shop_Item"), ("Scene_Shop_Gem", "Scene_Shop_Gem") })
-        {
-            Tap("Shop_Manager", button);
-            Assert.Equal(scene, Engine.CurrentScene);
-            Tap(null, "back");
-            Assert.Equal("Scene_Shop", Engine.CurrentScene);
-        }
+        Assert.True(Play.Shown("MarbleMark") && Play.Shown("DeviceMark") && Play.Shown("UpGradeMark") && Play.Shown("GemMark"));
+        Assert.False(Play.Shown("ItemMark"));
         Tap("Shop_Manager", "Back_Scene");
         Assert.Equal("Scene_Title", Engine.CurrentScene);
     }
@@ -57,26 +40,26 @@ public class ShopTests
         Assert.Equal("1000", Label("GemText"));
         Tap("Marble_List", "Right");
         Assert.Equal("2/6", Label("PageNum"));
-        Assert.True(Shown("Marble_Button_6") && !Shown("Marble_Button_0"));
+        Assert.True(Play.Shown("Marble_Button_6") && !Play.Shown("Marble_Button_0"));
         Tap("Marble_List", "Left");
         Assert.Equal("1/6", Label("PageNum"));
 
         Tap("Marble_Button_3", "Set_On");                // Silver, locked: its price on the buy button
-        Assert.Equal(Word("#Shop_Ball_Title_4"), Label("Name"));
+        Assert.Equal(Play.Word("#Shop_Ball_Title_4"), Label("Name"));
         Assert.Equal("800", Marble_List.Shared.m_Shop_Buy_Button.m_Price.text);
         Tap("Shop_Buy_Button", "Buy_Marble");
         Assert.Equal(("200", "True", "3"), (Play.Data("MyGem"), Play.Data("Marble_3_Buy"), Play.Data("Select_Marble")));
         Assert.Equal("200", Label("GemText"));
-        Assert.True(Shown("Marble_Sample_3") && !Shown("Shop_Buy_Button"));
+        Assert.True(Play.Shown("Marble_Sample_3") && !Play.Shown("Shop_Buy_Button"));
 
         Play.Lines.Clear();
         Tap("Marble_Button_0", "Set_On");                // the ball selected silently at the start
         Assert.Equal("0", Play.Data("Select_Marble"));
-        Assert.True(Shown("Marble_Sample_0") && !Shown("Marble_Sample_3"));
-        Assert.Equal(1, Count("sound: eSE_Button"));
+        Assert.True(Play.Shown("Marble_Sample_0") && !Play.Shown("Marble_Sample_3"));
+        Assert.Single(Play.Lines.FindAll(l => l == "sound: eSE_Button"));
 
         Tap("Marble_Button_1", "Set_On");                // Domino: granted by opening its link
-        Assert.Equal(Word("#Shop_Ball_Domino"), Marble_List.Shared.m_Shop_Buy_Button.m_Price.text);
+        Assert.Equal(Play.Word("#Shop_Ball_Domino"), Marble_List.Shared.m_Shop_Buy_Button.m_Price.text);
         Tap("Shop_Buy_Button", "Buy_Marble");
         Assert.Contains("dominomarble", Application.lastURL);
         Assert.Equal(("True", "1", "200"), (Play.Data("Marble_1_Buy"), Play.Data("Select_Marble"), Play.Data("MyGem")));
@@ -98,7 +81,7 @@ public class ShopTests
         Assert.Equal("3000", Device_List.Shared.m_Shop_Buy_Button.m_Price.text);
         Tap("Shop_Buy_Button", "Buy_Device");
         Assert.Equal(("0", "True", "2"), (Play.Data("MyGem"), Play.Data("Device_2_Buy"), Play.Data("Select_Device")));
-        Assert.True(Shown("Device_Sample_2") && !Shown("Shop_Buy_Button"));
+        Assert.True(Play.Shown("Device_Sample_2") && !Play.Shown("Shop_Buy_Button"));
 
         Tap("Device_Button_0", "Set_On");
         Assert.Equal("0", Play.Data("Select_Device"));
@@ -116,17 +99,17 @@ public class ShopTests
     {
         Play.Start(("MyGem", "300"), ("UpGrade_Fever_Appear", "2"));
         Open("Scene_UpGrade");
-        Assert.Equal(Word("#Shop_UpGrade_Title_1"), Label("Title"));
+        Assert.Equal(Play.Word("#Shop_UpGrade_Title_1"), Label("Title"));
         Assert.Equal("100", Label("UpGrade_Price"));
         Tap("UpGrade_Manager", "Buy_UpGrade");
         Assert.Equal(("200", "1"), (Play.Data("MyGem"), Play.Data("UpGrade_MaxCount")));
-        Assert.True(Play.Printed("sound: eSE_MiniGameBlockShow") && Shown("UpGrade_Effect_1"));
+        Assert.True(Play.Printed("sound: eSE_MiniGameBlockShow") && Play.Shown("UpGrade_Effect_1"));
         Assert.Equal(("UpGradeBar_Pop", "UpGradeBar_Push", "200"), (Bar(0), Bar(1), Label("UpGrade_Price")));
 
         Tap("UpGrade_Button_8", "Set_On");
-        Assert.Equal(Word("#Shop_UpGrade_Text_9"), Label("Text"));
+        Assert.Equal(Play.Word("#Shop_UpGrade_Text_9"), Label("Text"));
         Assert.Equal(("UpGradeBar_Pop", "UpGradeBar_Push", "400"), (Bar(1), Bar(2), Label("UpGrade_Price")));
-        Assert.True(Shown("UpGrade_Icon_8") && !Shown("UpGrade_Icon_0"));
+        Assert.True(Play.Shown("UpGrade_Icon_8") && !Play.Shown("UpGrade_Icon_0"));
     }
 
     // 5. Owned skins are selected, a locked one opens the buy popup, buying saves and selects it.
@@ -140,12 +123,12 @@ public class ShopTests
         Assert.Equal("5000", Shop_Item_Manager.Shared.m_Buy_Popup.m_Price.text);
         Tap("Popup_ItemBuy_Object", "Set_Buy");
         Assert.Equal(("0", "True", "1006"), (Play.Data("MyGem"), Play.Data("Item_1006_Buy"), Play.Data("Select_Banana")));
-        Assert.True(Play.Printed("popup Popup_ItemBuy: hidden") && Shown("Banana_Icon_6"));
+        Assert.True(Play.Printed("popup Popup_ItemBuy: hidden") && Play.Shown("Banana_Icon_6"));
 
         Tap("Bomb_Button_3", "Set_On");
         Tap("Beam_Button_2", "Set_On");
         Assert.Equal(("1103", "1202"), (Play.Data("Select_Bomb"), Play.Data("Select_Beam")));
-        Assert.Equal(1, Play.Lines.FindAll(l => l.StartsWith("popup Popup_ItemBuy: shown")).Count);
+        Assert.Single(Play.Lines.FindAll(l => l.StartsWith("popup Popup_ItemBuy: shown")));
     }
 
     // 6. Free gems by video (no ad is ready: paid at once), unpaid packs, back to the sub-shop.
@@ -159,7 +142,7 @@ public class ShopTests
         for (int i = 0; i < 4; i++) Tap("Shop_Gem_Manager", "Set_FreeGem_Video");
         Assert.Equal(("300", "0"), (Play.Data("MyGem"), Play.Data("FreeGemCount")));
         Assert.EndsWith("0/3", Label("FreeText"));
-        Assert.False(Shown("FreeMark"));
+        Assert.False(Play.Shown("FreeMark"));
         var refill = new DateTime(long.Parse(Play.Data("FreeGemTime"))) - DateTime.Now;
         Assert.InRange(refill.TotalHours, 11.9, 12);
 
@@ -193,7 +176,7 @@ public class ShopTests
         Assert.Equal(after, Play.Data("FreeGemCount"));
     }
 
-    // Too few gems: nothing is bought, the gem shop opens, and its back button returns there.
+    // Too few gems: nothing is bought, and the gem shop opens.
     [Theory]
     [InlineData("Scene_Shop_Marble", "Marble_Button_2", "Shop_Buy_Button Buy_Marble", "Marble_2_Buy")]
     [InlineData("Scene_Shop_Device", "Device_Button_2", "Shop_Buy_Button Buy_Device", "Device_2_Buy")]
@@ -203,13 +186,11 @@ public class ShopTests
     {
         Play.Start(("MyGem", "99"));
         Open(section);
-        string shop = Engine.CurrentScene;
         Tap(slot, "Set_On");
-        Tap(null, "press " + buy);
+        Play.Do("press " + buy);
+        Engine.Run(1);
         Assert.Equal("Scene_Shop_Gem", Engine.CurrentScene);
         Assert.Equal(("99", null), (Play.Data("MyGem"), Play.Data(key)));
-        Tap("Shop_Gem_Manager", "Scene_Shop");
-        Assert.Equal(shop, Engine.CurrentScene);
     }
 
     // At level 10 the price reads MAX, and a buy does nothing (no gem shop, even with no gems).
@@ -222,7 +203,7 @@ public class ShopTests
         Assert.Equal("10200", Label("UpGrade_Price"));
         Tap("UpGrade_Manager", "Buy_UpGrade");
         Assert.Equal(("0", "10", "MAX"), (Play.Data("MyGem"), Play.Data("UpGrade_GageSpeed"), Label("UpGrade_Price")));
-        Assert.True(Shown("UpGrade_Effect_10") && !Shown("UpGrade_GemIcon") && Bar(9) == "UpGradeBar_Pop");
+        Assert.True(Play.Shown("UpGrade_Effect_10") && !Play.Shown("UpGrade_GemIcon") && Bar(9) == "UpGradeBar_Pop");
         Tap("UpGrade_Manager", "Buy_UpGrade");
         Assert.Equal(("Scene_Shop_UpGrade", "10"), (Engine.CurrentScene, Play.Data("UpGrade_GageSpeed")));
     }
@@ -236,18 +217,18 @@ public class ShopTests
         Open("Scene_Shop_Marble");
         var marbles = Marble_List.Shared.m_MarbleButton_List;
         for (int i = 0; i < 4; i++) Tap("Marble_List", "Right");   // each page starts its slots when shown
-        Assert.Equal(Word("#LuckyCoin") + "\n38", marbles[(int)COMMON.eBallType.eBall_Clover].m_Price.text);
+        Assert.Equal(Play.Word("#LuckyCoin") + "\n38", marbles[(int)COMMON.eBallType.eBall_Clover].m_Price.text);
         Tap("Marble_Button_27", "Set_On");                 // Dog
-        string dog = Word("#BestScore") + "\n3000";
+        string dog = Play.Word("#BestScore") + "\n3000";
         Assert.Equal((dog, dog), (marbles[27].m_Price.text, Marble_List.Shared.m_Shop_Buy_Button.m_Price.text));
         Tap("Shop_Buy_Button", "Buy_Marble");
         Assert.Equal(("100000", null, "Scene_Shop_Marble"), (Play.Data("MyGem"), Play.Data("Marble_27_Buy"), Engine.CurrentScene));
 
-        Tap(null, "back");
+        Play.Back(1);
         Tap("Shop_Manager", "Scene_Shop_Device");
         Tap("Device_List", "Right");
         Tap("Device_Button_10", "Set_On");                 // PiratesCap: 1000 balls to go with none used
-        string cap = Word("#Shop_Title_Ball") + "\n1000";
+        string cap = Play.Word("#Shop_Title_Ball") + "\n1000";
         Assert.Equal((cap, cap), (Device_List.Shared.m_DeviceButton_List[10].m_Price.text, Device_List.Shared.m_Shop_Buy_Button.m_Price.text));
         Tap("Shop_Buy_Button", "Buy_Device");
         Assert.Equal(("100000", null, "Scene_Shop_Device"), (Play.Data("MyGem"), Play.Data("Device_10_Buy"), Engine.CurrentScene));

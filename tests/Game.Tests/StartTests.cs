@@ -20,16 +20,4 @@ public class StartTests
         Assert.True(Play.Printed("sound: eSE_BallShoot"));
         Assert.True(Play.Printed("label BallCount: 41"));
     }
-
-    [Fact]
-    public void ShopOpensFromTitleAndBackReturns()
-    {
-        Play.Start();
-        Play.Do("press Title_Manager Scene_Shop");
-        Engine.Run(1);
-        Assert.Equal("Scene_Shop", Engine.CurrentScene);
-        Play.Do("back");
-        Engine.Run(1);
-        Assert.Equal("Scene_Title", Engine.CurrentScene);
-    }
 }

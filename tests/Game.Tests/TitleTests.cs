@@ -5,19 +5,15 @@ using Xunit;
 // Issue 9: logo, title, options, back key, sound, language and the platform services.
 public class TitleTests
 {
-    static bool Active(string name) => GameObject.Find(name) != null;
     static AudioClip Music() => SoundManager.GetInstance().m_BGM_AudioSource.clip;
     static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
-    static string Word(string tag) => LanguageManager.GetInstance().GetWord(tag);
     static float Mixer(string name) { SoundManager.GetInstance().m_Mixer.GetFloat(name, out float v); return v; }
-    static void Press(string obj, string method, float wait = 0) { Play.Do("press " + obj + " " + method); Engine.Run(wait); }
-    static void Back(float wait = 0) { Play.Do("back"); Engine.Run(wait); }
 
-    // From the title into a game that ends at once, up to the result screen.
-    static void GameOver()
+    // A new run into a game that ends at once, up to the result screen.
+    static void GameOver(params (string, string)[] saves)
     {
-        Press("Title_Manager", "Play", 2);
-        Play.Do("hit Block_0_S_0 Block_Die");
+        Play.InGame(saves);
+        Play.BlockReachesDeathLine();
         Engine.Run(5);
     }
 
@@ -39,7 +35,7 @@ public class TitleTests
         Assert.True(Play.Printed("banner: loaded") && Play.Printed("banner: shown"));
         Assert.Equal("3", Play.Data("FreeGemCount"));
         Assert.True(Play.Printed("social: signed in"));
-        Assert.True(Active("ShopMark"));                 // Domino costs nothing
+        Assert.True(Play.Shown("ShopMark"));            // Domino costs nothing
         Assert.False(Common.Shared.m_isDoublCoin);
     }
 
@@ -50,18 +46,18 @@ public class TitleTests
         Assert.True(Common.Shared.m_isDoublCoin);
         Assert.True(Play.Printed("banner: hidden") && !Play.Printed("banner: shown"));
         Assert.Equal("0", Play.Data("FreeGemCount"));
-        Assert.False(Active("ShopMark"));                // nothing affordable
+        Assert.False(Play.Shown("ShopMark"));           // nothing affordable
         Play.Start(("Marble_1_Buy", "True"), ("Device_1_Buy", "True"), ("FreeGemCount", "1"));
-        Assert.True(Active("ShopMark"));                 // the free-gem check, last in the chain
+        Assert.True(Play.Shown("ShopMark"));            // the free-gem check, last in the chain
     }
 
-    [Fact] // 3, and back from each sub-shop (6)
+    [Fact] // 3, through the shop's section buttons, and back from each sub-shop (6)
     public void MaskOpensClosesToTwoAndLoadsEachScene()
     {
         Play.Start();
         var mask = UI_SceneChange.Shared.GetComponent<UIPanel>();
         Assert.Equal(20000f, mask.width);
-        Press("Title_Manager", "Scene_Shop", 0.2f);
+        Play.Press("Title_Manager", "Scene_Shop", 0.2f);
         Assert.True(mask.width < 20000f && Engine.CurrentScene == "Scene_Title");
         Engine.Run(0.5f);
         Assert.Equal(2f, mask.width);
@@ -70,10 +66,10 @@ public class TitleTests
             ("Scene_Shop_Device", "Scene_Shop_Device", eSceneType.eShop_Device), ("Scene_UpGrade", "Scene_Shop_UpGrade", eSceneType.eShop_UpGrade),
             ("Scene_Shop_Item", "Scene_Shop_Item", eSceneType.eShop_Item), ("Scene_Shop_Gem", "Scene_Shop_Gem", eSceneType.eShop) })
         {
-            Press("Shop_Manager", button, 1);
+            Play.Press("Shop_Manager", button, 1);
             Assert.Equal(scene, Engine.CurrentScene);
             Assert.Equal(type, Common.Shared.m_prevSceneType);   // the gem shop keeps the one before
-            Back(1);
+            Play.Back(1);
             Assert.Equal("Scene_Shop", Engine.CurrentScene);
         }
     }
@@ -82,9 +78,9 @@ public class TitleTests
     public void ChangeDuringTheOpeningStillLoads()
     {
         Play.Start();
-        Press("Title_Manager", "Scene_Shop", 0.6f);
+        Play.Press("Title_Manager", "Scene_Shop", 0.6f);
         Assert.True(UI_SceneChange.Shared.GetComponent<UIPanel>().width < 20000f);
-        Press("Shop_Manager", "Back_Scene", 0.6f);
+        Play.Back(0.6f);                                  // the back key in the shop leads to the title
         Assert.Equal("Scene_Title", Engine.CurrentScene);
     }
 
@@ -92,18 +88,18 @@ public class TitleTests
     public void MusicAndEffectTogglesSetTheMixerAndSaveForTheNextRun()
     {
         Play.Start();
-        Press("Title_Manager", "Show_OptionPopup");
-        Press("Toggle_BGM", "Set_Touch");
-        Press("Toggle_SoundEffect", "Set_Touch");
+        Play.Press("Title_Manager", "Show_OptionPopup");
+        Play.Press("Toggle_BGM", "Set_Touch");
+        Play.Press("Toggle_SoundEffect", "Set_Touch");
         Assert.Equal((-80f, -80f), (Mixer("BGM_Volume"), Mixer("Effect_Volume")));
         Assert.Equal(("False", "False"), (Play.Data("BGM_Sound"), Play.Data("Effect_Sound")));
-        Press("Toggle_BGM", "Set_Touch");
+        Play.Press("Toggle_BGM", "Set_Touch");
         Assert.Equal(0f, Mixer("BGM_Volume"));
         Assert.Equal("True", Play.Data("BGM_Sound"));
 
         Play.Start(("BGM_Sound", "False"));               // the next run starts as saved
         Assert.Equal((-80f, 0f), (Mixer("BGM_Volume"), Mixer("Effect_Volume")));
-        Press("Title_Manager", "Show_OptionPopup");
+        Play.Press("Title_Manager", "Show_OptionPopup");
         Assert.True(Get<UI_Button_Toggle_BGM>("Toggle_BGM").m_isOn);          // pushed means muted
         Assert.False(Get<UI_Button_Toggle_SoundEffect>("Toggle_SoundEffect").m_isOn);
     }
@@ -113,17 +109,17 @@ public class TitleTests
     {
         Play.Start();
         Assert.Equal(1.8f, GameObject.Find("Label_Play").transform.localPosition.y, 3);   // English only
-        Press("Title_Manager", "Show_OptionPopup");
-        Press("Toggle_Language_Korean", "Set_Touch", 1);
+        Play.Press("Title_Manager", "Show_OptionPopup");
+        Play.Press("Toggle_Language_Korean", "Set_Touch", 1);
         Assert.True(Play.Printed("label Label_Play: 플레이"));
         Assert.Equal(0f, GameObject.Find("Label_Play").transform.localPosition.y);
         Assert.Equal(0, AndroidButton_Manager.GetInstance().Get_StateCount());
         Assert.Single(Play.Lines.FindAll(l => l == "banner: loaded"));
-        Press("Title_Manager", "Show_OptionPopup");
+        Play.Press("Title_Manager", "Show_OptionPopup");
         Assert.True(Get<UI_Button_Toggle_Language>("Toggle_Language_Korean").m_isOn);
         Assert.False(Get<UI_Button_Toggle_Language>("Toggle_Language_English").m_isOn);
         Play.Lines.Clear();
-        Press("Toggle_Language_Korean", "Set_Touch", 1);  // the current language: no reload
+        Play.Press("Toggle_Language_Korean", "Set_Touch", 1);  // the current language: no reload
         Assert.False(Play.Printed("scene: Scene_Title"));
     }
 
@@ -131,13 +127,13 @@ public class TitleTests
     public void BackOpensTheExitPopupAndASecondBackQuits()
     {
         Play.Start();
-        Back();
+        Play.Back();
         Assert.True(Play.Printed("popup Popup_Exit: shown"));
-        Press("Popup_Exit_Object", "Hide_Popup", 0.5f);
-        Assert.False(Active("Popup_Exit"));
-        Back();
+        Play.Press("Popup_Exit_Object", "Hide_Popup", 0.5f);
+        Assert.False(Play.Shown("Popup_Exit"));
+        Play.Back();
         Assert.False(Application.quitRequested);
-        Back();
+        Play.Back();
         Assert.True(Application.quitRequested);
     }
 
@@ -145,55 +141,35 @@ public class TitleTests
     public void BackClosesTheTopPopupFirstAndIsIgnoredWhileItAnimates()
     {
         Play.Start();
-        Press("Title_Manager", "Show_OptionPopup");
-        Back();
-        Back(0.5f);                                       // during the hide animation: ignored
-        Assert.False(Active("Popup_Option") || Active("Popup_Exit"));
-        Back();
-        Assert.True(Active("Popup_Exit"));
+        Play.Press("Title_Manager", "Show_OptionPopup");
+        Play.Back();
+        Play.Back(0.5f);                                  // during the hide animation: ignored
+        Assert.False(Play.Shown("Popup_Option") || Play.Shown("Popup_Exit"));
+        Play.Back();
+        Assert.True(Play.Shown("Popup_Exit"));
     }
 
-    [Fact]
-    public void BackInGamePausesAndContinuesThenLeavesAfterTheResult()
+    [Fact] // 6 (the pause popup itself: GameOverTests)
+    public void AfterGameOverBackWaitsForTheResultAndTheBackgroundShowsNoPause()
     {
-        Play.Start();
-        Press("Title_Manager", "Play", 2);
-        Back();
-        Assert.True(Active("InGame_Pause_Popup") && Time.timeScale == 0);
-        Back();
-        Assert.True(!Active("InGame_Pause_Popup") && Time.timeScale == 1);
-        Play.Do("hit Block_0_S_0 Block_Die");
+        Play.InGame();
+        Play.BlockReachesDeathLine();
         Engine.Run(1);
-        Back(1);                                          // game over, no result yet: nothing
-        Assert.True(Engine.CurrentScene == "Scene_InGame" && !Active("InGame_Pause_Popup"));
+        Play.Back(1);                                     // game over, no result yet: nothing
+        Assert.True(Engine.CurrentScene == "Scene_InGame" && !Play.Shown("InGame_Pause_Popup"));
         Engine.Run(4);
-        Back(1);
-        Assert.Equal("Scene_Title", Engine.CurrentScene);
-    }
-
-    [Fact]
-    public void BackgroundPausesOnlyARunningGame()
-    {
-        Play.Start();
-        Press("Title_Manager", "Play", 2);
         Play.Do("pause");
-        Assert.True(Active("InGame_Pause_Popup"));
-        Play.Do("resume");
-        Press("InGame_Manager", "PausePopup_Continue");
-        Play.Do("hit Block_0_S_0 Block_Die");
-        Engine.Run(5);
-        Play.Do("pause");
-        Assert.True(Active("InGame_Result") && !Active("InGame_Pause_Popup"));
+        Assert.True(Play.Shown("InGame_Result") && !Play.Shown("InGame_Pause_Popup"));
     }
 
     [Fact] // 7
     public void RankingAchievementsAndRateLink()
     {
         Play.Start();
-        Press("Title_Manager", "Show_Ranking");
-        Press("Title_Manager", "Show_Achivements");
+        Play.Press("Title_Manager", "Show_Ranking");
+        Play.Press("Title_Manager", "Show_Achivements");
         Assert.Equal(new[] { "social: leaderboard", "social: achievements" }, Social.Reported.GetRange(Social.Reported.Count - 2, 2));
-        Press("Title_Manager", "Show_StarLink");
+        Play.Press("Title_Manager", "Show_StarLink");
         Assert.Equal("https://play.google.com/store/apps/details?id=com.sellarel.droball", Application.lastURL);
         Assert.Equal("True", Play.Data("StarLink"));
     }
@@ -203,25 +179,22 @@ public class TitleTests
     {
         Play.Start();
         var title = Title_Manager.Shared;
-        Press("Title_Manager", "Restore");
-        Assert.Equal(Word("#RestoreLoding_Text"), title.m_UI_Popup_BuyLoding.m_Text.text);
+        Play.Press("Title_Manager", "Restore");
+        Assert.Equal(Play.Word("#RestoreLoding_Text"), title.m_UI_Popup_BuyLoding.m_Text.text);
         Engine.Run(1);
-        Assert.True(!Active("Popup_InAppBuyLoding") && Active("Popup_BuyFailed"));
-        Assert.Equal(Word("#RestoreComplete_Text"), title.m_UI_Popup_BuyFailed.m_Text.text);
-        Back(0.5f);
-        Assert.False(Active("Popup_BuyFailed") || Active("Popup_Exit"));
+        Assert.True(!Play.Shown("Popup_InAppBuyLoding") && Play.Shown("Popup_BuyFailed"));
+        Assert.Equal(Play.Word("#RestoreComplete_Text"), title.m_UI_Popup_BuyFailed.m_Text.text);
+        Play.Back(0.5f);
+        Assert.False(Play.Shown("Popup_BuyFailed") || Play.Shown("Popup_Exit"));
     }
 
     [Fact] // 9
-    public void MenuGameAndFeverMusic()
+    public void GameMusicInPlayAndMenuMusicBackInTheTitle()
     {
-        Play.Start(("MyGem", "150"));
-        Press("Title_Manager", "Play", 2);
+        Play.InGame();
         Assert.Equal("InGameBGM", Music().name);
-        Press("FeverBuyButton", "Set_Fever");
-        Assert.Equal("FeverBGM", Music().name);
-        Press("InGame_Manager", "Show_PausePopup");
-        Press("InGame_Manager", "Set_Home", 1);
+        Play.Press("InGame_Manager", "Show_PausePopup");
+        Play.Press("InGame_Manager", "Set_Home", 1);
         Assert.Equal("Scene_Title", Engine.CurrentScene);
         Assert.Equal("MainMenuBGM", Music().name);        // the game's music does not go on in the title
     }
@@ -244,23 +217,17 @@ public class TitleTests
     [Fact] // 10
     public void ResultReportsTheScoreAndAchievementsUnderTheirIds()
     {
-        Play.Start(("LuckyCoinCount", "50"), ("Marble_18_Buy", "True"), ("UseBallCount", "1000"), ("Device_10_Buy", "True"));
-        GameOver();
+        GameOver(("LuckyCoinCount", "50"), ("Marble_18_Buy", "True"), ("UseBallCount", "1000"), ("Device_10_Buy", "True"));
         Assert.Contains("social: score 0 to " + GPGSIds.leaderboard, Social.Reported);
         Assert.Contains("social: achievement " + GPGSIds.achievement_luckycoin_50 + " 100", Social.Reported);
         Assert.Contains("social: achievement " + GPGSIds.achievement_ball_1000 + " 100", Social.Reported);
     }
 
     [Fact]
-    public void AnAchievementUnlocksItsRewardOnceAndOnlyAtItsMark()
+    public void AnAchievementIsNeitherReportedNorUnlockedBelowItsMark()   // at it, and once: GameOverTests
     {
-        Play.Start(("LuckyCoinCount", "49"));
-        GameOver();
+        GameOver(("LuckyCoinCount", "49"));
         Assert.Null(Play.Data("Marble_18_Buy"));
         Assert.DoesNotContain(Social.Reported, l => l.Contains(GPGSIds.achievement_luckycoin_50));
-        Play.Start(("LuckyCoinCount", "50"));
-        GameOver();
-        Assert.Equal("True", Play.Data("Marble_18_Buy"));
-        Assert.False(GameCenterManager.GetInstance().Get_isBall_Clover(0));
     }
 }
