@@ -170,7 +170,7 @@ namespace UnityEngine
 
         public void StartCoroutine(string methodName)
         {
-            var m = Engine.FindMethod(GetType(), methodName, 0, typeof(MonoBehaviour));
+            var m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null || !typeof(IEnumerator).IsAssignableFrom(m.ReturnType))
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started! (" + GetType().Name + ")");
             else if (!go.activeInHierarchy)
@@ -188,7 +188,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            var m = Engine.FindMethod(GetType(), methodName, 0, typeof(MonoBehaviour));
+            var m = Engine.FindMethod(GetType(), methodName, 0);
             if (m == null) { Debug.LogError("Trying to Invoke method: " + GetType().Name + "." + methodName + " couldn't be called."); return; }
             Engine.timers.Add(new Engine.Timer { owner = this, name = methodName, due = Engine.now + time, act = () => Engine.Call(this, methodName) });
         }
@@ -260,15 +260,14 @@ namespace UnityEngine
 
         public static GameObject Prefab(string name) => new GameObject(name) { prefab = true };
 
-        public static GameObject FindAny(string name) => GameObject.Find(name);
-
         // The living scene objects, active or not, and a hook the host runs after every frame.
-        public static IEnumerable<GameObject> Objects => all.Where(go => !go.destroyed && !go.Root.prefab).ToArray();
+        public static IEnumerable<GameObject> Objects => all.Where(go => !go.Root.prefab).ToArray();
         public static Action AfterFrame;
+
+        const float dt = 1f / 60f;
 
         public static void Step()
         {
-            const float dt = 1f / 60f;
             frame++;
             Time.deltaTime = dt * Time.timeScale;
             now += Time.deltaTime;
@@ -325,7 +324,7 @@ namespace UnityEngine
         public static void Run(float seconds)
         {
             if (seconds <= 0) return;
-            int n = Math.Max(1, (int)Math.Round(seconds / (1f / 60f)));
+            int n = Math.Max(1, (int)Math.Round(seconds / dt));
             for (int i = 0; i < n; i++) Step();
         }
 
@@ -505,12 +504,12 @@ namespace UnityEngine
         // ---- reflection messages ----
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
-        internal static MethodInfo FindMethod(Type type, string name, int argc, Type stop)
+        internal static MethodInfo FindMethod(Type type, string name, int argc)
         {
             var key = (type, name, argc);
             if (methods.TryGetValue(key, out var m)) return m;
             const BindingFlags F = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-            for (var t = type; t != null && t != stop; t = t.BaseType)
+            for (var t = type; t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (var mi in t.GetMethods(F))
                     if (mi.Name == name && mi.GetParameters().Length == argc && !mi.IsGenericMethodDefinition) { m = mi; break; }
@@ -522,7 +521,7 @@ namespace UnityEngine
 
         internal static bool Call(MonoBehaviour target, string method)
         {
-            var m = FindMethod(target.GetType(), method, 0, typeof(MonoBehaviour));
+            var m = FindMethod(target.GetType(), method, 0);
             if (m == null) return false;
             Invoke(m, target, null);
             return true;
@@ -530,7 +529,7 @@ namespace UnityEngine
 
         internal static bool Call(MonoBehaviour target, string method, object arg)
         {
-            var m = FindMethod(target.GetType(), method, 1, typeof(MonoBehaviour));
+            var m = FindMethod(target.GetType(), method, 1);
             if (m == null) return false;
             var p = m.GetParameters()[0].ParameterType;
             if (!p.IsInstanceOfType(arg)) return false;

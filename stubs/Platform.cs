@@ -21,19 +21,19 @@ namespace UnityEngine
     }
 
     // The host queues what the player does; each frame takes the next queued event, so a touch and
-    // its release given together are still seen on two frames. Down/Up and key presses last one frame.
+    // its release given together are still seen on two frames. Down/Up and a key press last one frame.
     public static class Input
     {
         enum Kind { Touch, Drag, Release, Key }
         static readonly Queue<(Kind kind, Vector3 pos, KeyCode key)> queue = new Queue<(Kind, Vector3, KeyCode)>();
         static bool down, held, up;
-        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        static KeyCode? keyDown;
 
         public static Vector3 mousePosition { get; private set; }
         public static bool GetMouseButtonDown(int button) => button == 0 && down;
         public static bool GetMouseButton(int button) => button == 0 && held;
         public static bool GetMouseButtonUp(int button) => button == 0 && up;
-        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => keyDown == key;
 
         public static void Touch(Vector3 p) => queue.Enqueue((Kind.Touch, p, default));
         public static void Drag(Vector3 p) => queue.Enqueue((Kind.Drag, p, default));
@@ -49,11 +49,11 @@ namespace UnityEngine
                 case Kind.Touch: down = held = true; mousePosition = e.pos; break;
                 case Kind.Drag: held = true; mousePosition = e.pos; break;
                 case Kind.Release: held = false; up = true; mousePosition = e.pos; break;
-                case Kind.Key: keysDown.Add(e.key); break;
+                case Kind.Key: keyDown = e.key; break;
             }
         }
 
-        internal static void EndFrame() { down = up = false; keysDown.Clear(); }
+        internal static void EndFrame() { down = up = false; keyDown = null; }
         internal static void Clear() { queue.Clear(); EndFrame(); held = false; mousePosition = Vector3.zero; }
     }
 

@@ -33,7 +33,7 @@ namespace UnityEngine
         public int positionCount
         {
             get => points.Length;
-            set { var p = new Vector3[System.Math.Max(0, value)]; System.Array.Copy(points, p, System.Math.Min(points.Length, p.Length)); points = p; }
+            set => System.Array.Resize(ref points, value);
         }
         public void SetVertexCount(int count) => positionCount = count;
         public void SetPosition(int index, Vector3 position) => points[index] = position;
@@ -100,14 +100,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         List<(string trigger, string method, float delay)> events = new List<(string, string, float)>();
-        string last;
 
-        public string lastTrigger => last;
+        public string lastTrigger { get; private set; }
         public void AddEvent(string trigger, string method, float delay) => events.Add((trigger, method, delay));
 
         public void SetTrigger(string name)
         {
-            last = name;
+            lastTrigger = name;
             if (enabled && go.activeInHierarchy) Schedule(name);
         }
 
