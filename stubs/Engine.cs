@@ -1,6 +1,6 @@
 // Stand-in for Unity's engine core: Object, GameObject, Component, Transform, Behaviour,
 // MonoBehaviour (messages, coroutines, Invoke), Instantiate/Destroy, scenes and the frame loop.
-// The static class Engine is the host's side (see /work/shared/ENGINE.md).
+// The static class Engine is the host's side: scenes, frames, prefabs and reported contacts.
 using System;
 using System.Collections;
 using System.Collections.Generic;
