@@ -85,19 +85,20 @@ static class Program
 
     public static void AfterFrame()
     {
-        Touches();
-        WatchPopups();
+        var objects = Engine.Objects;
+        Touches(objects);
+        WatchPopups(objects);
     }
 
     // The contacts that no player reports: the all-clear probe, which sweeps the whole field,
     // touches a block while any is left; a block that rises to the death line touches it; the
     // fever beam touches the blocks and coins it covers.
-    static void Touches()
+    static void Touches(IEnumerable<GameObject> objects)
     {
         GameObject probe = GameObject.Find("Block_CheckCollider"), line = GameObject.Find("Block_Die");
         if (probe == null && line == null) return;
         var beam = (Player_Beam)UnityEngine.Object.FindObjectOfType(typeof(Player_Beam));
-        foreach (var go in Engine.Objects)
+        foreach (var go in objects)
         {
             if (!go.activeInHierarchy) continue;
             if (beam != null && (go.tag == "Block_Normal" || go.tag == "LuckyCoin") && OnBeam(beam, go.transform.position)) Engine.Contact(beam.gameObject, go);
@@ -123,9 +124,9 @@ static class Program
     static readonly HashSet<GameObject> shown = new HashSet<GameObject>();
 
     // Prints each popup (the root of a UI_Popup_Base, with its texts) and screen that opens or closes.
-    public static void WatchPopups()
+    static void WatchPopups(IEnumerable<GameObject> objects)
     {
-        foreach (var go in Engine.Objects)
+        foreach (var go in objects)
         {
             GameObject screen = go.GetComponent<UI_Popup_Base>() != null ? go.transform.parent.gameObject : Screens.Contains(go.name) ? go : null;
             if (screen == null) continue;

@@ -56,12 +56,12 @@ static partial class Scenes
         var getGemGo = Make.Obj("InGame_GetGem", top);
         var getGem = Make.Add<InGame_GetGem>(getGemGo);
         getGem.m_Animator = Make.Animator(getGemGo);
-        getGem.m_Label = getGem.m_ShadowLabel = IGLabel("Gem", getGemGo);
+        getGem.m_Label = getGem.m_ShadowLabel = Make.Label("Gem", getGemGo);
 
         var getScoreGo = Make.Obj("InGame_GetScore", top);
         var getScore = Make.Add<InGame_GetScore>(getScoreGo);
         getScore.m_Animator = Make.Animator(getScoreGo);
-        getScore.m_Label = getScore.m_ShadowLabel = IGLabel("Score", getScoreGo);
+        getScore.m_Label = getScore.m_ShadowLabel = Make.Label("Score", getScoreGo);
 
         // ---- ball gauge: Animator on the grand-parent, scaled holder as parent ----
         var gageRoot = Make.Obj("BallGage", ui);
@@ -75,7 +75,7 @@ static partial class Scenes
         gage.m_EffectSprite = IGSprites("Gage", "Normal", "SpeedUp", "SpeedDown");
         gage.m_EffectObject = new List<UI2DSprite> {
             Make.Sprite2D("Gage_SpeedUp", gageGo, false), Make.Sprite2D("Gage_SpeedDown", gageGo, false) };
-        gage.m_BallCountLabel = gage.m_BallCountLabelShadow = IGLabel("BallCount", gageGo);
+        gage.m_BallCountLabel = gage.m_BallCountLabelShadow = Make.Label("BallCount", gageGo);
 
         var getBallGo = Make.Obj("InGame_GetBall", ui);
         Make.Add<InGame_GetBall>(getBallGo).m_Animator = Make.Animator(getBallGo);
@@ -108,7 +108,7 @@ static partial class Scenes
         // ---- level banner ----
         var levelGo = Make.Obj("InGame_Level", ui);
         var level = Make.Add<InGame_Level>(levelGo);
-        level.m_Level = level.m_LevelShadow = IGLabel("Level", levelGo);
+        level.m_Level = level.m_LevelShadow = Make.Label("Level", levelGo);
         manager.m_LevelEffect = level;
 
         // ---- all-clear banner, pause popup, continue countdown ----
@@ -266,13 +266,13 @@ static partial class Scenes
         manager.m_InGame_Result = resGo;
         res.m_GameOverTime = overTimeGo;
         res.m_MyGemController = bank;
-        res.m_MyGem = res.m_MyShadow = IGLabel("Result_MyGem", resGo);
+        res.m_MyGem = res.m_MyShadow = Make.Label("Result_MyGem", resGo);
         bank.m_GemText = bank.m_GemShadowText = res.m_MyGem;
-        res.m_Score = res.m_ScoreShadow = IGLabel("Result_Score", resGo);
+        res.m_Score = res.m_ScoreShadow = Make.Label("Result_Score", resGo);
         var gemRow = Make.Obj("Result_GemRow", resGo);
         gemRow.transform.localPosition = new Vector3(-60f, -100f, 0f);
-        res.m_Gem = res.m_GemShadow = IGLabel("Result_Gem", gemRow);
-        res.m_BestScore = res.m_BestScore_Shadow = IGLabel("Result_BestScore", resGo);
+        res.m_Gem = res.m_GemShadow = Make.Label("Result_Gem", gemRow);
+        res.m_BestScore = res.m_BestScore_Shadow = Make.Label("Result_BestScore", resGo);
         res.m_TitleBest = Make.Obj("Title_Best", resGo, false);
         res.m_ShopMark = Make.Obj("ShopMark", resGo, false);
         res.m_Effect_Double = Make.Obj("Effect_Double", resGo, false);
@@ -289,7 +289,6 @@ static partial class Scenes
     }
 
     // A label whose text the scripts set (no text now, so nothing prints while building).
-    static UILabel IGLabel(string name, GameObject parent) => Make.Child<UILabel>(name, parent);
 
     static List<Sprite> IGSprites(string prefix, int count)
     {

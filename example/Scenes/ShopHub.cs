@@ -30,9 +30,7 @@ static partial class Scenes
         var root = Make.Obj("UI_Root");
         Make.SceneChange(root);
 
-        var gem = Make.Child<Shop_MyGem_Controller>("Shop_MyGem", root);
-        gem.m_GemText = Make.Label("GemText", gem.gameObject);
-        gem.m_GemShadowText = Make.Label("GemShadowText", gem.gameObject);
+        ShopSubGem(root);
 
         var manager = Make.Add<Shop_Gem_Manager>(Make.Obj("Shop_Gem_Manager", root));
 
