@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -63,7 +64,7 @@ static class Program
                 Engine.ApplicationPause(w[0] == "pause");
                 break;
             case "hit" when w.Length == 3:
-                GameObject a = Find(w[1]), b = Find(w[2]);
+                GameObject a = Find(w[1], true), b = Find(w[2], true);
                 if (a != null && b != null) Engine.Contact(a, b);
                 break;
             case "show" when w.Length == 2:
@@ -147,9 +148,12 @@ static class Program
         return s.ToString();
     }
 
-    static GameObject Find(string name)
+    // For a contact, of several active objects with one name, one that moves (a shot ball) comes
+    // before one at rest (the ball waiting at the launcher).
+    static GameObject Find(string name, bool movingFirst = false)
     {
-        var go = GameObject.Find(name);
+        var go = movingFirst ? Engine.Objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy && o.GetComponent<Rigidbody2D>() is Rigidbody2D r && !r.velocity.Equals(Vector2.zero)) : null;
+        go = go ?? GameObject.Find(name);
         if (go == null) Console.WriteLine("no active object named " + name);
         return go;
     }

@@ -104,12 +104,12 @@ public class Shop_Device_Button : MonoBehaviour
                         m_Price.text = LanguageManager.GetInstance().GetWord("#BestScore") + "\n2000";
                         break;
                     case COMMON.eDeviceType.eDevice_PiratesCap:
+                        // With nothing saved, it shows the full 1000.
                         int nCount = 1000;
                         string strCount = m_DataManager.Load_Data("UseBallCount");
                         if(strCount != null)
                         {
                             // Shows how many balls are left before 1000 are used, clamped at 0.
-                            // With nothing saved, it shows the full 1000.
                             nCount = 1000 - int.Parse(strCount);
                         }
                         if(nCount <= 0)

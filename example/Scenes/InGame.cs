@@ -186,8 +186,8 @@ static partial class Scenes
         field.m_Item_Banana_Sprite_List = IGBananaSprites();
         field.m_Item_Bomb_Sprite_List = IGBombSprites();
         field.m_Item_Buff_Sprite_List = IGSprites("Buff", "None", "BallSpeedUp", "BlockLife_1", "PowerBall");
-        field.m_Item_BlackHole_Sprite_List = IGSprites("Debuff", "BlackHole", "BlockUp", "BallSpeedDown",
-            "BlockLife_9", "ScreenDust", "DirectionRevers", "Lightning");
+        field.m_Item_BlackHole_Sprite_List = IGSprites("Debuff", "BlackHole", "BlockUp", "ScreenDust",
+            "BallSpeedDown", "DirectionRevers", "BlockLife_9", "Lightning");
         field.m_Item_BlackHole_Object_List = InGamePrefabs.Hazards();
 
         // ---- all-clear probe (switched on by its controller for each sweep) ----
@@ -287,8 +287,6 @@ static partial class Scenes
 
         Make.SceneChange(ui);
     }
-
-    // A label whose text the scripts set (no text now, so nothing prints while building).
 
     static List<Sprite> IGSprites(string prefix, int count)
     {

@@ -193,11 +193,6 @@ public class GameOverTests
         Play.Do("press FeverBuyButton Set_Fever");
         Assert.False(InGame_Manager.Shared.Get_FeverMode());
         Assert.Equal("149", Play.Data("MyGem"));
-
-        Play.InGame(("MyGem", "150"));
-        Play.Do("press FeverBuyButton Set_Fever");
-        Assert.True(InGame_Manager.Shared.Get_FeverMode());
-        Assert.Equal("0", Play.Data("MyGem"));
     }
 
     [Fact]

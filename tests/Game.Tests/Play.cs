@@ -27,9 +27,12 @@ static class Play
     }
 
     // A new run from the logo with no saved data (or with the given saves), up to the title.
-    public static void Start(params (string key, string value)[] saves)
+    public static void Start(params (string key, string value)[] saves) => Start(null, saves);
+
+    // The same on the saved data of the file at prefsPath (a fresh file when it is null).
+    public static void Start(string prefsPath, params (string key, string value)[] saves)
     {
-        NewWorld();
+        NewWorld(prefsPath);
         foreach (var (field, value) in ProductIds) field.SetValue(null, value);
         typeof(COMMON.Common).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         foreach (var (key, value) in saves) DataManager.Shard.Save_Data(key, value);
@@ -70,8 +73,7 @@ static class Play
         Engine.Run(wait);
     }
 
-    // Aims from below the launcher (0, 2.2) and releases. Hits follow at once, while the shot ball
-    // is the first active one of its name.
+    // Aims from below the launcher (0, 2.2) and releases.
     public static void Shoot(float x = 0f)
     {
         Do("touch 0 -3");

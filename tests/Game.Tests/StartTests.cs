@@ -20,4 +20,25 @@ public class StartTests
         Assert.True(Play.Printed("sound: eSE_BallShoot"));
         Assert.True(Play.Printed("label BallCount: 41"));
     }
+
+    // Once the next ball waits at the launcher, two active balls share a name: a hit takes the shot one.
+    [Fact]
+    public void HitTakesTheBallInFlightBeforeTheOneWaiting()
+    {
+        const string Ball = "Ball_Normal(Clone)";
+        Play.InGame();
+        Play.Shoot(1);
+        Engine.Run(1.5f);
+        Play.Do("hit " + Ball + " Die");
+        Engine.Run(1.5f);
+        var shot = GameObject.Find(Ball);
+        Play.Shoot(1);
+        Engine.Run(1.5f);
+        Play.Do("hit " + Ball + " Die");
+        Engine.Run(1f);
+        Assert.False(shot.activeSelf);
+        Play.Lines.Clear();
+        Play.Shoot(1);
+        Assert.True(Play.Printed("label BallCount: 39"));
+    }
 }
