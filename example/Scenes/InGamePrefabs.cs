@@ -224,10 +224,8 @@ static class InGamePrefabs
     public static GameObject AchievementsRewardPopup()
     {
         var root = Root("Popup_Achivements", true);
-        var go = Make.Obj("Popup_Achivements_Object", root);
-        var p = go.AddComponent<InGame_PopupAchivements>();
-        p.m_PopupAni = Make.Animator(go, ("_isHide", "Hide_Popup_End", 0.3f));
-        p.m_isDestroy = true;
+        var p = Make.Popup<InGame_PopupAchivements>(root, "Popup_Achivements_Object", true);
+        var go = p.gameObject;
         p.m_Title = Make.Word("Title", go, "#Achivements_Title");
         p.m_TitleShadow = Make.Word("TitleShadow", go, "#Achivements_Title");
         p.m_BallName = Make.Label("BallName", go);

@@ -46,11 +46,13 @@ static class Make
         return a;
     }
 
-    // A popup: an inactive root holding the active script object with its animator; the hide
-    // animation ends with Hide_Popup_End.
+    // A popup: an inactive root holding the active script object with its animator.
     public static T Popup<T>(string rootName, string name, GameObject parent, bool destroy = false) where T : UI_Popup_Base
+        => Popup<T>(Obj(rootName, parent, false), name, destroy);
+
+    // A popup's script object under root, with its animator; the hide animation ends with Hide_Popup_End.
+    public static T Popup<T>(GameObject root, string name, bool destroy) where T : UI_Popup_Base
     {
-        var root = Obj(rootName, parent, false);
         var go = Obj(name, root);
         var p = go.AddComponent<T>();
         p.m_PopupAni = Animator(go, ("_isHide", "Hide_Popup_End", 0.3f));
