@@ -154,9 +154,10 @@ public class AdsManager : MonoBehaviour {
     {
         if (Advertisement.IsReady())
         {
+            // A plain ad pays nothing: its answer only frees the next video.
             Advertisement.Show("video", new ShowOptions
             {
-                resultCallback = HandleAdResult
+                resultCallback = result => m_isPlaying_Video = false
             });
 
             m_isPlaying_Video = true;

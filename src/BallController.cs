@@ -177,8 +177,9 @@ public class BallController : MonoBehaviour {
         itemObj.transform.localPosition = Vector3.zero;
         
         // Inserted at the front so the shoot and ready scans, which take the first match, pick the
-        // item ball before the regular marbles.
+        // item ball before the regular marbles; it is now the waiting ball that a later item hides.
         m_Player_BallList.Insert(0, itemBall);
+        m_CurBallIndex = 0;
     }
 
     public eBallType Get_Current_Ready_Ball() {

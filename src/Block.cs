@@ -96,7 +96,11 @@ public class Block : MonoBehaviour
 
         if(m_InGame_Manager == null)
         {
+            // The first use comes before Start, so the upgrade levels are copied here as well.
             m_InGame_Manager = InGame_Manager.Shared;
+            m_UpGrade_Gem_Appear        = m_InGame_Manager.m_UpGrade_Gem_Appear;
+            m_UpGrade_Ball_Appear       = m_InGame_Manager.m_UpGrade_Ball_Appear;
+            m_UpGrade_Fever_Appear      = m_InGame_Manager.m_UpGrade_Fever_Appear;
         }
         if(m_BlockList_Controller == null)
         {
@@ -393,10 +397,9 @@ public class Block : MonoBehaviour
                 {
                     m_GemShadowSprite.sprite = m_GemSprite.sprite;
 
-                    // The gem scale uses m_BlockType from the previous use of this pooled object,
-                    // because m_BlockType is only overwritten further down; the same applies to
-                    // the ball scale below.
-                    switch (m_BlockType)
+                    // The gem scale follows the new shape, since m_BlockType still holds the
+                    // previous use's until further down; the same applies to the ball scale below.
+                    switch (_blockType)
                     {
                         case COMMON.eBlockType.eBlock_Normal:
                         case COMMON.eBlockType.eBlock_Left_L:
@@ -432,7 +435,7 @@ public class Block : MonoBehaviour
                     {
                         m_GemShadowSprite.sprite = m_GemSprite.sprite;
 
-                        switch (m_BlockType)
+                        switch (_blockType)
                         {
                             case COMMON.eBlockType.eBlock_Normal:
                             case COMMON.eBlockType.eBlock_Left_L:
@@ -459,7 +462,7 @@ public class Block : MonoBehaviour
         Vector2[] _newPos = new Vector2[4];
 
         // Type and detail are stored only after the gem and ball roll, which is why the scales
-        // above reflect the old shape.
+        // above read _blockType.
         m_BlockType = _blockType;
         m_BlockDetailType = _blockDetailType;
 

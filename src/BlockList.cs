@@ -96,8 +96,8 @@ public class BlockList : MonoBehaviour
         m_InGame_Manager = InGame_Manager.Shared;
         m_BlockList_Controller = BlockList_Controller.Shared;
 
-        // Upgrade levels are copied once here, so changes made later in InGame_Manager do not
-        // reach this row until it is recreated.
+        // Upgrade levels are copied once, here or at a first fill before Start, so changes made
+        // later in InGame_Manager do not reach this row until it is recreated.
         m_UpGrade_BombBlock_Appear = m_InGame_Manager.m_UpGrade_BombBlock_Appear;
         m_UpGrade_Banana_Appear = m_InGame_Manager.m_UpGrade_Banana_Appear;
         m_UpGrade_Pig_Appear = m_InGame_Manager.m_UpGrade_Pig_Appear;
@@ -152,7 +152,11 @@ public class BlockList : MonoBehaviour
     {
         if (m_InGame_Manager == null)
         {
+            // A fill before Start takes the upgrade levels here.
             m_InGame_Manager = InGame_Manager.Shared;
+            m_UpGrade_BombBlock_Appear = m_InGame_Manager.m_UpGrade_BombBlock_Appear;
+            m_UpGrade_Banana_Appear = m_InGame_Manager.m_UpGrade_Banana_Appear;
+            m_UpGrade_Pig_Appear = m_InGame_Manager.m_UpGrade_Pig_Appear;
         }
 
         if (m_BlockList_Controller == null)
@@ -181,9 +185,9 @@ public class BlockList : MonoBehaviour
 
         for (int i = 0; i < _spawn_Count; ++i)
         {
-            // Reseeds from the clock each pass, which resets every later Random call in the game
-            // as well.
-            Random.InitState((int)System.DateTime.Now.Ticks);
+            // Reseeds each pass from the clock mixed with the generator's next value, so passes
+            // within one clock tick still roll apart; every later Random call in the game follows.
+            Random.InitState((int)System.DateTime.Now.Ticks ^ Random.Range(int.MinValue, int.MaxValue));
 
             int _Position = Random.Range(0, m_Big_Pos_List.Count);        
             int _SpecialBlock = Random.Range(0, 1000);
@@ -371,7 +375,7 @@ public class BlockList : MonoBehaviour
 
         for (int i = 0; i < _stack; ++i)
         {
-            Random.InitState((int)System.DateTime.Now.Ticks);
+            Random.InitState((int)System.DateTime.Now.Ticks ^ Random.Range(int.MinValue, int.MaxValue));
 
             // The index is taken from line 0's count; both middle lines are always cut together,
             // so their counts match.
@@ -616,7 +620,7 @@ public class BlockList : MonoBehaviour
         {
             for(int j = 0; j < m_Block_Pos_List[i].Count; ++j)
             {
-                Random.InitState((int)System.DateTime.Now.Ticks);
+                Random.InitState((int)System.DateTime.Now.Ticks ^ Random.Range(int.MinValue, int.MaxValue));
 
                 // Out of 100, values 0 to 9 give Left_L and 10 to 20 give Right_L. The second
                 // range is 11 wide.

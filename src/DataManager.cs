@@ -18,6 +18,8 @@ public class DataManager : MonoBehaviour
 
     void OnDestroy()
     {
+        // A second copy destroyed in Awake leaves the live manager in place.
+        if( _instance != this ) return;
         _instance = null;
         _container = null;
 
@@ -50,7 +52,7 @@ public class DataManager : MonoBehaviour
     void Awake()
     {
         //파괴되지 않기 위한 설정
-        if( _instance != null ) Destroy( this );
+        if( _instance != null ) { Destroy( this ); return; }
         _instance = this;
         DontDestroyOnLoad( this );
     }

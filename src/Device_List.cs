@@ -347,12 +347,12 @@ public class Device_List : MonoBehaviour
         m_DevicePage_List[0].SetActive(false);
         m_DevicePage_List[m_curPage-1].SetActive(true);
 
-        // The right arrow is only ever hidden here, and the left arrow is always shown.
+        // The right arrow is only ever hidden here, and the left arrow is shown past page 1.
         if (m_curPage == m_DevicePage_List.Count)
         {
             m_RightButton.SetActive(false);
         }
-        if(!m_LeftButton.activeSelf)
+        if(m_curPage > 1 && !m_LeftButton.activeSelf)
         {
             m_LeftButton.SetActive(true);
         }

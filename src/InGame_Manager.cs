@@ -477,6 +477,12 @@ public class InGame_Manager : MonoBehaviour
 	/// </summary>
 	public void Set_Shop()
 	{
+		if(m_SoundManager==null)
+		{
+			m_SoundManager	= SoundManager.GetInstance();	
+		}
+		m_SoundManager.Set_Pause(false);
+		
 		Time.timeScale = 1.0f;
 		
 		if(m_UI_SceneChange==null)

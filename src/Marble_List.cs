@@ -366,8 +366,8 @@ public class Marble_List : MonoBehaviour
 			m_RightButton.SetActive(false);
 		}
 		
-		// Left is always enabled here, even when _page is 1.
-		if(m_LeftButton.activeSelf == false)
+		// Left is enabled past page 1.
+		if(m_curPage > 1 && m_LeftButton.activeSelf == false)
 		{
 			m_LeftButton.SetActive(true);
 		}

@@ -122,6 +122,9 @@ public class Player_Ball : MonoBehaviour
 	// 재활용시 갱신될 내용넣기
 	void OnEnable(){
 
+		// A reused ball starts alive, so a pooled bomb ball explodes again.
+		m_isDie = false;
+
 		if(m_BallController == null)
 		{
 			m_BallController = BallController.Shared;

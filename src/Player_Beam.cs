@@ -65,6 +65,7 @@ public class Player_Beam : MonoBehaviour {
 
 		// 끄면 코루틴 정지
 		StopCoroutine("Loop");
+		StopCoroutine("ShakeLoop");
 		StopCoroutine("EndLoop");
 		CancelInvoke("BeamEnd");
 

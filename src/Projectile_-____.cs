@@ -38,8 +38,8 @@ public class lightScript : MonoBehaviour
     {
         if (Impact)
         {
-            // At 60 fps this subtracts 60 * 49 * 0.0001 = 0.294 per frame.
-            GetComponent<Light>().intensity -= (1 / Time.deltaTime * Sqr) * 0.0001f;
+            // 49 * 0.36 = 17.64 a second at any frame rate, 0.294 per frame at 60 fps.
+            GetComponent<Light>().intensity -= (Time.deltaTime * Sqr) * 0.36f;
 
             if (GetComponent<Light>().intensity <= 0)
             {

@@ -168,8 +168,6 @@ public class SoundManager : MonoBehaviour {
 			//音楽再生
 			curAudioSource.Play();
 
-			// Volume is set only on this branch; the fallback search below keeps whatever volume
-			// the source already had.
 			if(_SE == COMMON.eSE.eSE_Block_1)
 				curAudioSource.volume = 1f;
 			else if( _SE == COMMON.eSE.eSE_Block_2 ||
@@ -205,6 +203,7 @@ public class SoundManager : MonoBehaviour {
 					curAudioSource.clip = m_SE_AudioClipList[(int)_SE];
 					//音楽再生
 					curAudioSource.Play();
+					curAudioSource.volume = (_SE == COMMON.eSE.eSE_BlockBroken) ? 0.1f : 1f;
 					break;
 				}
 				else if(m_SE_AudioSourceIndex == nCnt)

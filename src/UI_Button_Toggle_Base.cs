@@ -58,9 +58,9 @@ public class UI_Button_Toggle_Base : MonoBehaviour
         m_Button.sprite2D = m_Push_Sprite;
         if (m_Button_Icon != null)
         {
-            // The offset is relative to the current position. Calling Set_On twice lowers the icon
-            // twice.
-            m_Button_Icon.localPosition = m_Button_Icon.localPosition + new Vector3(0, m_Icon_PushPos_Y);
+            // The offset is from the resting position, so a second Set_On leaves the icon where it
+            // is.
+            m_Button_Icon.localPosition = m_Icon_PopPos + new Vector3(0, m_Icon_PushPos_Y);
         }
         m_Shadow.gameObject.SetActive(false);
         m_isOn = true;

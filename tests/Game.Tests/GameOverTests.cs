@@ -81,6 +81,7 @@ public class GameOverTests
         Assert.True(Play.Shown("InGame_Pause_Popup"));
 
         Play.Do("press InGame_Manager Set_Shop");
+        Assert.Contains(SoundManager.GetInstance().m_SE_AudioSourceList, s => s.isPlaying && s.clip.name == "eSE_BallShoot"); // unpaused
         Engine.Run(1.5f);
         Assert.Equal("Scene_Shop", Engine.CurrentScene);
         Assert.Equal(1f, Time.timeScale);

@@ -60,6 +60,7 @@ public class PlayTests
         Play.InGame(("Select_Marble", "5"), ("Select_Device", "2"), ("UpGrade_MaxCount", "2"), ("UpGrade_MaxCollision", "4"));
         Assert.True(Play.Printed("label BallCount: 51")); // 40 + 3·2 + launcher 3 + marble 2
         Assert.True(Play.Printed("label Level: LEVEL 1") && !Play.Printed("eSE_LevelUP"));
+        Assert.Equal("InGameBGM", SoundManager.GetInstance().m_BGM_AudioSource.clip.name);
         var pool = BallController.Shared.m_Player_BallList;
         Assert.Equal(30, pool.Count(b => b.name == "Ball_Twin(Clone)"));
         Assert.Equal("Num_6", Assert.Single(pool, b => b.gameObject.activeSelf).m_NumSprite.sprite.name); // 4 + 4/2 hits
@@ -187,6 +188,25 @@ public class PlayTests
         Assert.Equal(new Vector3(pos.x, pos.y, -2f), blast.position);
         Assert.Equal(new Vector3(9f, 9f, 1f), blast.localScale);
         Assert.True(Play.Printed("sound: eSE_Pig"));
+    }
+
+    [Fact]
+    public void ASecondItemLoadedBeforeTheFirstIsShotTakesItsPlace()
+    {
+        Play.InGame();
+        Break(Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Banana));
+        Engine.Run(1.5f);
+        Play.Shoot();                                 // still flying when the next marble is readied
+        Until(InGame_Gage.Shared.Get_Ready, 2f);
+        Play.Shoot();
+        Play.Do("press InGame_ItemFrame Use_Item");
+        Hit(Ball, Place(eBlockType.eBlock_Normal_Middle, eBlockDetailType.eBlock_Item_Banana, 1));
+        Play.Do("hit " + Ball + " Die");
+        Play.Do("hit " + Ball + " Die");
+        Engine.Run(1.5f);
+        Play.Do("press InGame_ItemFrame Use_Item");
+        var balls = BallController.Shared.m_Player_BallList;
+        Assert.Same(balls[0], Assert.Single(balls, b => b.gameObject.activeSelf && b.Get_isReady())); // the newer
     }
 
     [Fact]

@@ -39,4 +39,15 @@ public class SaveDataTests
         Assert.DoesNotContain("Select_Marble", file);
         Assert.DoesNotContain("Plain_Value", file);
     }
+
+    [Fact]
+    public void ASecondManagerGoesAndTheFirstStaysInUse()
+    {
+        Play.NewWorld();
+        var live = DataManager.Shard;
+        new GameObject("DataManager").AddComponent<DataManager>();
+        Engine.Step();
+
+        Assert.Same(live, DataManager.Shard);
+    }
 }
