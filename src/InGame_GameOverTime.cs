@@ -53,8 +53,7 @@ public class InGame_GameOverTime : MonoBehaviour
 				
 				if(m_BallController == null)
 					m_BallController = BallController.Shared;
-				// Once empty the loop keeps running and calls this again on every step until the
-				// object is disabled.
+				// This deactivates this object (BallController.m_GameOver_Time), which ends the loop.
 				m_BallController.Set_BlockDie_GameOver();
 			}
 		}

@@ -200,15 +200,22 @@ public class Shop_Ball_Button : MonoBehaviour
             }
         }
 
-        if (m_Button_Icon != null)
+        // Without a price label the icon was not moved above and may still be pushed, so the
+        // raised position from Start is kept.
+        if (m_Button_Icon != null && m_Price != null)
         {
             m_Icon_PopPos = m_Button_Icon.localPosition;
         }
 
         if (m_isOn)
         {
-            // Set_On does nothing while m_isOn is true, so the flag is cleared first.
+            // Set_On does nothing while m_isOn is true, so the flag is cleared first, and it
+            // pushes the icon from its raised position.
             m_isOn = false;
+            if (m_Button_Icon != null)
+            {
+                m_Button_Icon.localPosition = m_Icon_PopPos;
+            }
             Set_On();
         }
     }

@@ -202,7 +202,9 @@ public class Shop_Device_Button : MonoBehaviour
             }
         }
 
-        if (m_Button_Icon != null)
+        // Without a price label the icon was not moved above and may still be pushed, so the
+        // resting position from Awake is kept.
+        if (m_Button_Icon != null && m_Price != null)
         {
             m_Icon_PopPos = m_Button_Icon.localPosition;
         }
@@ -212,6 +214,11 @@ public class Shop_Device_Button : MonoBehaviour
         if (m_isOn == true)
         {
             m_isOn = false;
+
+            if (m_Button_Icon != null)
+            {
+                m_Button_Icon.localPosition = m_Icon_PopPos;
+            }
 
             Set_On();
         }

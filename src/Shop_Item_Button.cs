@@ -172,7 +172,9 @@ public class Shop_Item_Button : MonoBehaviour
             }
         }
 
-        if (m_Button_Icon != null)
+        // Without a price label the icon was not moved above and may still be pushed, so the
+        // resting position from Awake is kept.
+        if (m_Button_Icon != null && m_Price != null)
             m_Icon_PopPos = m_Button_Icon.localPosition;
 
         // Redoes the pressed state so the icon offset is applied on top of the new resting
@@ -180,6 +182,8 @@ public class Shop_Item_Button : MonoBehaviour
         if (m_isOn)
         {
             m_isOn = false;
+            if (m_Button_Icon != null)
+                m_Button_Icon.localPosition = m_Icon_PopPos;
             Set_On();
         }
     }
